@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UpsellScreen : MonoBehaviour {
+
+    void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+    void Show () {
+    }
+}
