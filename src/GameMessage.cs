@@ -10,6 +10,10 @@ public class GameMessage
 	public int			msg_idx		= -1;
 	public int			text_length	= 30;
 
+	public GameMessage( int list, int msg ) : this( list, msg, 30 )
+	{
+	}
+
 	public GameMessage( int list, int msg, int length )
 	{
 		list_idx = list;

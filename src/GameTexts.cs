@@ -26,6 +26,8 @@ public class TextLine
 public class GameTexts : MonoBehaviour
 {
     static bool init = false;
+
+    public enum GameTextType { GameTextType_Menu = 9 }
     /// <summary>
     /// One list per section, in the order Init adds them; a list_idx passed to the getters is a
     /// position in this order (0 is "# common", 10 is "# hud_items").
@@ -182,6 +184,21 @@ public class GameTexts : MonoBehaviour
         return ReadFile.SplitString(list[id].text, length);
 	}
     
+    public static string GetText(int list_idx, int id)
+    {
+        return GetText(list_idx, id, 30);
+    }
+
+    public static string GetText(GameTextType type, int id, int length)
+    {
+        return GetText((int)type, id, length);
+    }
+
+    public static List<TextLine> GetFullTextList(GameTextType type)
+    {
+        return GetFullTextList((int)type);
+    }
+
     public static string GetText(int list_idx, int id, int length, out int line_count)
     {
         Init();

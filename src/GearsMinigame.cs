@@ -1,5 +1,4 @@
 using UnityEngine;
-using gametable;
 
 /// <summary>
 /// Gear puzzle: gears are dragged or tapped onto placements, and rotation spreads from
@@ -334,7 +333,7 @@ public class GearsMinigame : Minigame {
     /// </summary>
     public void ShowLargeGear(GearPlacement gear) {
         foreach( Gear g in gears ) {
-            if( g.gear_type == Gear.GearType.GearType_Big ) {
+            if( g.gear_type == Gear.GearType.GearType_Large ) {
                 if( !g.gameObject.active ) {
                     g.gameObject.active = true;
                     g.transform.position = new Vector3(gear.collider.bounds.center.x, gear.collider.bounds.center.y, gear.collider.bounds.center.z - 1.0f);

@@ -6,17 +6,6 @@ using System.Text.RegularExpressions;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// One list entry. ho_group holds the parts still to find, multiple is set when there are several,
-/// and found is set once none are left.
-/// </summary>
-public class GroupObject
-{
-    public List<GameObject> ho_group = new List<GameObject>();
-    public bool multiple;
-    public bool found;
-}
-
-/// <summary>
 /// Groups stacked in one list slot; only items[0] is tappable and shown.
 /// </summary>
 public class StackObject

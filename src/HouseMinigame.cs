@@ -1,4 +1,3 @@
-using gametable;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using gametable;
 
 /// <summary>
 /// Has no logic of its own; FlipKey talks to KeysMinigame.

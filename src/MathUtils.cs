@@ -25,6 +25,11 @@ public class MathUtils {
         }
     }
 
+    public static bool Move ( Vector3 pos, Vector3 dest, float speed, out Vector3 new_pos ) {
+        new_pos = Vector3.MoveTowards ( pos, dest, speed );
+        return new_pos != dest;
+    }
+
     public static float LinearScaling ( float x0, float y0, float x1, float y1, float x ) {
         if ( x1 == x0 ) {
             return y0;

@@ -40,6 +40,11 @@ public class MessageManager : MonoBehaviour
 		Clear();
 	}
 
+	public static void ShowMessage( int list_idx, int msg_idx )
+	{
+		ShowMessage( list_idx, msg_idx, 0, Message.DISPLAY_TIME, "ZoomTop" );
+	}
+
 	public static void ShowMessage( int list_idx, int msg_idx, int color, float timer, 
 									string layer )
 	{

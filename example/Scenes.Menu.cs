@@ -1,0 +1,116 @@
+// The host's main menu: scene 2 and the prefabs of the menu, the profile screen and the
+// pop-ups. Plain object trees with the objects and fields that the scripts look up; art is a
+// blank placeholder, and a button's label is a placeholder text.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// Scene 2: the main menu. MainMenuSpecific instantiates the "Menu" prefab.
+	static void Scene_2()
+	{
+		Camera(Obj("Main Camera"), "Default", "MainTop", "Cursors");
+		Add<MainMenuSpecific>(Obj("MainMenu"));
+	}
+
+	static GameObject Prefab_Menu()
+	{
+		GameObject menu = Obj("Menu");
+		Art("Background", menu, 0, 0, 1024, 768, 10);
+		GameObject profiles = Box("Profiles", menu, -300, 250, 200, 60);
+		Label(profiles, "Profiles");
+		GameObject list = Obj("ProfileList", profiles, 300, -250, -50);
+		Art("ListBackground", list, 0, 0, 500, 400, 5);
+		Add<ProfileShower>(list);
+		Label(Box("CreateProfile", list, -120, -150, 160, 40), "New profile");
+		Add<CreateProfile>(list.transform.Find("CreateProfile").gameObject);
+		Label(Box("HideProfiles", list, 120, -150, 160, 40), "Close");
+		Add<HideProfiles>(list.transform.Find("HideProfiles").gameObject);
+		list.SetActiveRecursively(false);
+		Add<Profiles>(profiles);
+		return menu;
+	}
+
+	// A row of the profile list: the name (touch it to select the profile) and its delete button.
+	static GameObject Prefab_ProfileShower()
+	{
+		GameObject row = Obj("ProfileShower");
+		GameObject name = Box("Name", row, 0, 0, 300, 18);
+		Add<TextMesh>(name);
+		Add<ProfileName>(name);
+		Sprite(name, "selected");
+		Add<ProfileSelection>(name);
+		Label(Box("Delete", name, 200, 0, 60, 18), "Delete");
+		Add<DeleteProfile>(name.transform.Find("Delete").gameObject).confirmation = new GameMessage(0, 4);
+		return row;
+	}
+
+	// The name pop-up: the typed name, the game mode and the done button; it waits inactive until shown.
+	static GameObject Prefab_EnterName()
+	{
+		GameObject popup = Obj("EnterName", null, 0, 0, -100);
+		Art("PopupBackground", popup, 0, 0, 500, 300, 5);
+		TextMesh name = Text("PlayerName", popup, "", 0, 80);
+		name.gameObject.AddComponent<BoxCollider>().size = new Vector3(300, 30, 1);
+		ProfileHighlight highlight = Add<ProfileHighlight>(name.gameObject);
+		highlight.player_name = name;
+		highlight.mesh_highlight = Art("Highlight", name.gameObject, 0, 0, 1, 1);
+		RadioGroup mode = Add<RadioGroup>(Obj("GameMode", popup, 0, 0));
+		foreach (string label in new[] { "Casual", "Expert" })
+		{
+			GameObject item = Box(label, mode.gameObject, label == "Casual" ? -100 : 100, 0, 160, 40);
+			Label(item, label);
+			mode.radio_items.Add(Add<RadioItem>(item));
+		}
+		GameObject done = Box("Done", popup, 0, -100, 160, 40);
+		Label(done, "Done");
+		DoneEnterProfile d = Add<DoneEnterProfile>(done);
+		d.no_profile = new GameMessage(0, 6);
+		d.duplicate_profile = new GameMessage(0, 7);
+		EnterProfileName enter = Add<EnterProfileName>(popup);
+		enter.text_name = name;
+		enter.game_mode = mode;
+		popup.SetActiveRecursively(false);
+		return popup;
+	}
+
+	// The yes/no dialog, kept across scenes.
+	static GameObject Prefab_DialogBox()
+	{
+		GameObject box = Obj("DialogBox", null, 0, 0, -200);
+		box.layer = LayerMask.NameToLayer("MainTop");
+		Art("DialogBackground", box, 0, 0, 400, 200, 5);
+		TextMesh text = Text("DialogText", box, "", 0, 40);
+		Add<DialogBox>(box).text_mesh = text;
+		Label(Box("DialogYes", box, -80, -50, 120, 40), "Yes");
+		Add<DialogButton>(box.transform.Find("DialogYes").gameObject).yes = true;
+		Label(Box("DialogNo", box, 80, -50, 120, 40), "No");
+		Add<DialogButton>(box.transform.Find("DialogNo").gameObject);
+		return box;
+	}
+
+	// The message pop-up (GeneralMessage): its text, closed by a touch.
+	static GameObject Prefab_Popup()
+	{
+		GameObject popup = Box("Popup", null, 0, 0, 400, 200, -150);
+		popup.layer = LayerMask.NameToLayer("MainTop");
+		Add<GeneralMessage>(popup).text_mesh = Text("PopupText", popup, "");
+		return popup;
+	}
+
+	/// <summary>A placeholder label on a button.</summary>
+	static TextMesh Label(GameObject button, string text) { return Text("Label", button, text); }
+
+	/// <summary>A sprite with one looping animation, as the sprite plug-in draws it.</summary>
+	static PackedSprite Sprite(GameObject go, params string[] anims)
+	{
+		PackedSprite s = Add<PackedSprite>(go);
+		s.animations = new UVAnimation[anims.Length];
+		for (int i = 0; i < anims.Length; i++)
+		{
+			s.animations[i] = new UVAnimation();
+			s.animations[i].name = anims[i];
+			s.animations[i].loopCycles = -1;
+		}
+		return s;
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's abilities (the "# ability" texts: bow, rope, torch). Selecting an unlocked one turns
+/// aiming on through ArcheryMode; the AbilityInteractions of that ability are then the targets.
+/// </summary>
+public class Abilities
+{
+	const int ABILITY_COUNT = 3;
+
+	public static Abilities ability_manager = new Abilities();
+
+	/// <summary>
+	/// Unlocked abilities, by index.
+	/// </summary>
+	public bool[] abilities = new bool[ABILITY_COUNT];
+
+	/// <summary>
+	/// The ability in use, -1 for none.
+	/// </summary>
+	internal static int selected = -1;
+	static GameObject selected_icon = null;
+
+	/// <summary>
+	/// icon is the ability's HUD icon (may be null); it plays its first animation while selected.
+	/// allow_exit and fire are handed to ArcheryMode.Set.
+	/// </summary>
+	public static void SelectAbility(GameObject icon, int idx, bool allow_exit, bool fire)
+	{
+		if (idx < 0 || idx >= ability_manager.abilities.Length || !ability_manager.abilities[idx])
+		{
+			Debug.Log("ability " + idx + " is not available");
+			return;
+		}
+
+		UnselectAbility();
+		selected = idx;
+		selected_icon = icon;
+		if (selected_icon != null)
+		{
+			PackedSprite ps = selected_icon.GetComponent<PackedSprite>();
+			if (ps != null) ps.DoAnim(0);
+		}
+		ArcheryMode.Set(true, allow_exit, fire);
+	}
+
+	/// <summary>
+	/// Callers turn aiming off themselves with ArcheryMode.Set.
+	/// </summary>
+	public static void UnselectAbility()
+	{
+		if (selected_icon != null)
+		{
+			PackedSprite ps = selected_icon.GetComponent<PackedSprite>();
+			if (ps != null) ps.RevertToStatic();
+		}
+		selected_icon = null;
+		selected = -1;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts the wanted posters the current profile has taken down, stored as "<profile>Posters".
+/// </summary>
+public class Posters
+{
+	public static void AddPoster()
+	{
+		string key = Profiles.GetCurrentProfileName() + "Posters";
+		int count = IOUtils.ReadInt(key) + 1;
+		Debug.Log("posters " + count);
+		IOUtils.Store(key, count);
+	}
+}

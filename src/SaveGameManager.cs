@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Remembers which locations a profile has entered, under "<profile>SaveGame<scene>". The scene
+/// number is the one ExitScene names, one below the level it loads.
+/// </summary>
+public class SaveGameManager
+{
+	public static void SaveGame(string profile, int scene)
+	{
+		IOUtils.Store(profile + "SaveGame" + scene, 1);
+	}
+
+	public static bool SaveGameExists(string profile, int scene)
+	{
+		return IOUtils.Exists(profile + "SaveGame" + scene);
+	}
+}
