@@ -41,6 +41,11 @@ public class GeneralMessage : MonoBehaviour
 		return go;
 	}
 	
+	void InputClick()
+	{
+		Close();
+	}
+
 	public void Close()
 	{		
 		GameObjectsUtils.DeepDestroy(gameObject);
