@@ -16,6 +16,11 @@ public static partial class Scenes
 	{
 		GameObject menu = Obj("Menu");
 		Art("Background", menu, 0, 0, 1024, 768, 10);
+		// Play: the way into the first location (ExitScene loads scene_idx + 1).
+		GameObject play = Box("Play", menu, 0, 0, 200, 60);
+		Label(play, "Play");
+		ExitScene exit = Add<ExitScene>(play);
+		exit.scene_idx = VILLAGE - 1;
 		GameObject profiles = Box("Profiles", menu, -300, 250, 200, 60);
 		Label(profiles, "Profiles");
 		GameObject list = Obj("ProfileList", profiles, 300, -250, -50);
