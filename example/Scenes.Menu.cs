@@ -5,6 +5,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+	static partial void StoreMenuButtons(GameObject menu);
+
 	// Scene 2: the main menu. MainMenuSpecific instantiates the "Menu" prefab.
 	static void Scene_2()
 	{
@@ -32,6 +34,7 @@ public static partial class Scenes
 		Add<HideProfiles>(list.transform.Find("HideProfiles").gameObject);
 		list.SetActiveRecursively(false);
 		Add<Profiles>(profiles);
+		StoreMenuButtons(menu);
 		return menu;
 	}
 

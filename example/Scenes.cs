@@ -23,11 +23,14 @@ public static partial class Scenes
 		return m == null ? null : Engine.BuildAsset(() => (GameObject)m.Invoke(null, null));
 	}
 
-	// Scene 0: the boot objects.
+	static partial void StoreBootObjects();
+
+	// Scene 0: the boot objects; the store, ad and platform objects come from StoreBootObjects.
 	static void Scene_0()
 	{
 		Camera(Obj("Main Camera"), "Default");
 		Add<AreaEmptySpecific>(Obj("AreaEmpty")).intro_movie = 0;
+		StoreBootObjects();
 	}
 
 	// The plainest building blocks.
