@@ -20,6 +20,14 @@ public static class Host
 			if (line.Trim() == "quit") break;
 			Run(line);
 		}
+		Quit();
+	}
+
+	/// <summary>The player closes the game: every object hears OnApplicationQuit, as from the engine.</summary>
+	public static void Quit()
+	{
+		foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+			if (go.transform.parent == null) go.BroadcastMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>A new start of the player: scene 0 loads and the first frames run.</summary>
@@ -68,6 +76,7 @@ public static class Host
 				foreach (KeyValuePair<string, object> p in PlayerPrefs.Entries()) Console.WriteLine(p.Key + " = " + p.Value);
 				break;
 			case "scene": Application.LoadLevel(int.Parse(arg)); Frames(2); break;
+			case "quit": Quit(); break;
 			default: Console.WriteLine("commands: tap NAME, hold NAME SECONDS, drag NAME TARGET, type TEXT, key escape, wait SECONDS, look, prefs, scene N, quit"); break;
 		}
 	}
@@ -151,6 +160,14 @@ public static class Host
 		return sb.ToString();
 	}
 
+	/// <summary>Whether a camera that draws the object's layer has it in view.</summary>
+	static bool OnScreen(GameObject go)
+	{
+		foreach (Camera c in Camera.allCameras)
+			if (c.Sees(go.layer) && c.pixelRect.Contains(c.WorldToScreenPoint(go.transform.position))) return true;
+		return false;
+	}
+
 	static void Look(GameObject go, int depth, StringBuilder sb)
 	{
 		if (!go.activeInHierarchy) return;
@@ -158,12 +175,13 @@ public static class Host
 		Renderer r = go.renderer;
 		PackedSprite sprite = go.GetComponent<PackedSprite>();
 		bool tap = go.collider != null && go.collider.enabled;
-		bool draws = (r != null && r.enabled) || sprite != null || tap;
+		bool draws = ((r != null && r.enabled) || sprite != null || tap) && OnScreen(go);
 		if (draws)
 		{
 			sb.Append(new string(' ', depth * 2)).Append(go.name);
 			if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(" \"").Append(text.text.Replace("\n", " ")).Append('"');
 			if (sprite != null && sprite.IsAnimating()) sb.Append(" [animating]");
+			if (go.transform.localEulerAngles.z != 0) sb.Append(" turned ").Append(go.transform.localEulerAngles.z.ToString("0.#", CultureInfo.InvariantCulture));
 			if (tap) sb.Append(" (tap)");
 			sb.Append('\n');
 		}

@@ -32,7 +32,9 @@ public static partial class Scenes
 		// The way to the other location: ExitScene loads scene_idx + 1.
 		ExitScene exit = Add<ExitScene>(Box(other == FOREST ? "ToForest" : "ToVillage", location, 450, 0, 100, 300));
 		exit.scene_idx = other - 1;
-		exit.scene_name_idx = other == FOREST ? 1 : 0;
+		// Its name is the other's line of "# level_name"; the first way into the forest plays its movie.
+		exit.scene_name_idx = other == FOREST ? 2 : 1;
+		if (other == FOREST) exit.movies = new int[] { 1 };
 		StoryHotspots(location, level);
 		HudHotspots(location, level);
 		TalkHotspots(location, level);

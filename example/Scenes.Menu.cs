@@ -1,5 +1,5 @@
-// The host's main menu: scene 2 and the prefabs of the menu, the profile screen and the
-// pop-ups. Plain object trees with the objects and fields that the scripts look up; art is a
+// The host's main menu: scene 2 and the prefabs of the menu, the profile screen, the options, the pause menu and
+// the pop-ups. Plain object trees with the objects and fields that the scripts look up; art is a
 // blank placeholder, and a button's label is a placeholder text.
 using UnityEngine;
 
@@ -34,8 +34,99 @@ public static partial class Scenes
 		Add<HideProfiles>(list.transform.Find("HideProfiles").gameObject);
 		list.SetActiveRecursively(false);
 		Add<Profiles>(profiles);
+		Label(Box("Options", menu, -350, 100, 200, 50), "Options");
+		Add<ShowOptions>(menu.transform.Find("Options").gameObject);
+		Label(Box("Credits", menu, -350, 30, 200, 50), "Credits");
+		Add<ShowCredits>(menu.transform.Find("Credits").gameObject).credits = CreditsPanel(menu);
+		RateScreen rate = RatePanel(menu);
+		// The links: each button's script calls the platform (ExternSupport) or the cross-promotion library.
+		System.Type[] links = { typeof(RateShow), typeof(SupportBtn), typeof(TermsBtn), typeof(PrivacyBtn), typeof(ShareBtn), typeof(NewsletterBtn), typeof(AchievementsBtn), typeof(TellAFriendBtn) };
+		string[] names = { "Rate", "Support", "Terms", "Privacy", "Share", "Newsletter", "Achievements", "TellAFriend" };
+		for (int i = 0; i < links.Length; i++)
+		{
+			GameObject link = Box(names[i], menu, -450 + i % 4 * 120, i < 4 ? -250 : -320, 110, 50);
+			Label(link, names[i]);
+			link.AddComponent(links[i]);
+		}
+		menu.transform.Find("Rate").GetComponent<RateShow>().rate = rate;
 		StoreMenuButtons(menu);
 		return menu;
+	}
+
+	// The credits: the line templates, the scrolling texts and the close button; shown by ShowCredits.
+	static Credits CreditsPanel(GameObject menu)
+	{
+		GameObject screen = Obj("CreditsScreen", menu, 0, 0, -100);
+		Art("CreditsBackground", screen, 0, 0, 1024, 768, 5);
+		Credits credits = Add<Credits>(screen);
+		credits.title = Text("Title", screen, "", 0, -1000).gameObject;
+		credits.line = Text("Line", screen, "", 0, -1000).gameObject;
+		credits.texts = Obj("Texts", screen);
+		Label(Box("CloseCredits", screen, 400, 330, 160, 40, -2), "Close");
+		Add<CreditsHide>(screen.transform.Find("CloseCredits").gameObject);
+		screen.SetActiveRecursively(false);
+		return credits;
+	}
+
+	// The rate screen: rate now (RateBtn) or not now (RateHide), each a direct child of it.
+	static RateScreen RatePanel(GameObject menu)
+	{
+		GameObject screen = Obj("RateScreen", menu, 0, 0, -100);
+		Art("RateBackground", screen, 0, 0, 500, 300, 5);
+		RateScreen rate = Add<RateScreen>(screen);
+		Label(Box("RateNow", screen, -100, -80, 160, 40), "Rate now");
+		Add<RateBtn>(screen.transform.Find("RateNow").gameObject);
+		Label(Box("NotNow", screen, 100, -80, 160, 40), "Not now");
+		Add<RateHide>(screen.transform.Find("NotNow").gameObject);
+		screen.SetActiveRecursively(false);
+		return rate;
+	}
+
+	// The options screen: a slider for each kind of sound (the knob's x is the volume) and its close button.
+	static GameObject Prefab_Options()
+	{
+		GameObject screen = Obj("OptionsScreen", null, 0, 0, -150);
+		screen.layer = LayerMask.NameToLayer("MainTop");
+		Art("OptionsBackground", screen, 0, 0, 600, 400, 5);
+		Options options = Add<Options>(screen);
+		options.sfx = Slider(screen, "Sound", 100, GameSound.SoundType.SoundType_FX);
+		options.music = Slider(screen, "Music", 20, GameSound.SoundType.SoundType_Music);
+		options.voice = Slider(screen, "Voice", -60, GameSound.SoundType.SoundType_Dialog);
+		Label(Box("CloseOptions", screen, 0, -150, 160, 40), "Close");
+		Add<HideOptions>(screen.transform.Find("CloseOptions").gameObject);
+		screen.SetActiveRecursively(false);
+		return screen;
+	}
+
+	static SlideBar Slider(GameObject screen, string name, float y, GameSound.SoundType type)
+	{
+		Text(name + "Label", screen, name, -220, y);
+		SlideBar bar = Add<SlideBar>(Box(name + "Slider", screen, 50, y, 300, 30));
+		bar.bar_slide = Art("Knob", bar.gameObject, 0, 0, 4, 30).transform;
+		bar.clip = AudioClip.Create(name + "Sample", 1);
+		bar.sound_type = type;
+		return bar;
+	}
+
+	// The pause menu, kept across scenes and shown by the HUD's menu button: resume, options, quit to the main menu.
+	static GameObject Prefab_PauseMenu()
+	{
+		GameObject pause = Obj("PauseMenu", null, 0, 0, -100);
+		pause.layer = LayerMask.NameToLayer("MainTop");
+		Art("PauseBackground", pause, 0, 0, 400, 400, 5);
+		PauseMenu menu = Add<PauseMenu>(pause);
+		menu.confirmation = new GameMessage(0, 8);
+		Label(Box("Resume", pause, 0, 100, 200, 50), "Resume");
+		Add<Resume>(pause.transform.Find("Resume").gameObject);
+		GameObject options = Prefab_Options();
+		options.transform.SetParent(pause.transform, false);
+		menu.options = options;
+		Label(Box("PauseOptions", pause, 0, 20, 200, 50), "Options");
+		Add<ShowOptions>(pause.transform.Find("PauseOptions").gameObject).options = options.GetComponent<Options>();
+		Label(Box("QuitToMainMenu", pause, 0, -60, 200, 50), "Main menu");
+		Add<QuitToMainMenu>(pause.transform.Find("QuitToMainMenu").gameObject);
+		pause.SetActiveRecursively(false);
+		return pause;
 	}
 
 	// A row of the profile list: the name (touch it to select the profile) and its delete button.

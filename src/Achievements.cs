@@ -17,7 +17,17 @@ public class Achievements
 		GOLD_CACHE_ALL = 23
 	}
 
+	const int MAX_ID = 40;
+
 	static bool init = false;
+
+	public static void EraseData(string profile)
+	{
+		for (int i = 0; i < MAX_ID; i++)
+		{
+			IOUtils.Delete(profile + "Achievement" + i);
+		}
+	}
 
 	public static void Init()
 	{

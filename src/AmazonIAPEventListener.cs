@@ -2,12 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// Sits beside GALDEVEXAmazon and hears the same store answers (OnPurchaseAnswer): a purchase or a
-/// restore that went through unlocks the full game, the Amazon twin of GoogleInAppPurchase.
+/// restore that went through sets demo_android, the Amazon twin of GoogleInAppPurchase.demo_google.
 /// </summary>
 [RequireComponent (typeof (GALDEVEXAmazon))]
 public class AmazonIAPEventListener : MonoBehaviour {
 
-	public static string unlocked_android = "HAS_PURCHASED_AMAZON";
 	public static int demo_android = 0;
 
 	/// <summary>
@@ -15,9 +14,8 @@ public class AmazonIAPEventListener : MonoBehaviour {
 	/// </summary>
 	void OnPurchaseAnswer(string message) {
 		Debug.Log("AmazonIAPEventListener OnPurchaseAnswer " + message);
-		if (message != null && (message.StartsWith("PURCHASED") || message.StartsWith("RESTORED"))) {
+		if (message.StartsWith("PURCHASED") || message.StartsWith("RESTORED")) {
 			demo_android = 1;
-			IOUtils.Store(unlocked_android, 1);
 		}
 	}
 }

@@ -28,6 +28,16 @@ public class Archery
 		interaction.Shoot(arrow);
 	}
 
+	const int MAX_CUPS = 7;
+
+	public static void EraseData(string profile)
+	{
+		for (int i = 0; i < MAX_CUPS; i++)
+		{
+			IOUtils.Delete(profile + "ArcheryCup" + i);
+		}
+	}
+
 	/// <summary>
 	/// Stored as "<profile>ArcheryCup<cup>".
 	/// </summary>

@@ -236,7 +236,10 @@ public class ArcheryCompetition : MonoBehaviour
 
 			// Counting down only while the value is positive means the scene change fires once.
 			if (wait_finish_timer <= 0)
+			{
+				_Quit();
 				SceneTransition.ChangeScene(6);
+			}
 		}
 	}
 

@@ -59,6 +59,7 @@ public class Area : MonoBehaviour
 		HudManager.Init();
 		MessageManager.Init();
 		SpeechManager.Init();
+		MessageChainHandler.Clear();
 		PauseMenu.Init();
 		AnimInteract.Init();
 		HOFound.Init();

@@ -71,10 +71,10 @@ public class Credits : MonoBehaviour
 				offset += offsetLine;
 				o.transform.localPosition = new Vector3( 0,y + offset,0 );
 			}
-			// The templates are hidden after cloning so only the instances remain visible.
-			line.active = false;
-			title.active = false;
 		}
+		// The templates are hidden after cloning so only the instances remain visible.
+		line.active = false;
+		title.active = false;
 		return;
 	}
 

@@ -72,6 +72,7 @@ public class DialsHandle : MonoBehaviour
 						if ( minigame != null && minigame.CheckFinish() )
 						{
 							CollidersUtils.StackCollidersEnable();
+							state = 0;
 							break;
 						}
 

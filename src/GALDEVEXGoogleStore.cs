@@ -44,19 +44,12 @@ public class GALDEVEXGoogleStore : MonoBehaviour
 
 	static PurchaseState ParseState( string message )
 	{
-		try {
-			return (PurchaseState)System.Enum.Parse( typeof( PurchaseState ), message.Trim() );
-		}
-		catch ( System.Exception ) {
-			Debug.LogWarning( "GALDEVEXGoogleStore: unknown answer " + message );
-			return PurchaseState.CANCELED;
-		}
+		return (PurchaseState)System.Enum.Parse( typeof( PurchaseState ), message );
 	}
 
 	// Invoked from the StoreBridge when a purchase ends
 	void OnPurchaseAnswer( string message )
 	{
-		Debug.Log( "GALDEVEXGoogleStore OnPurchaseAnswer " + message );
 		if ( null != g_listener ) {
 			g_listener.OnPurchaseAnswer( ParseState( message ) );
 		}
@@ -65,7 +58,6 @@ public class GALDEVEXGoogleStore : MonoBehaviour
 	// Invoked from the StoreBridge when a restore ends
 	void OnPurchaseRestoreAnswer( string message )
 	{
-		Debug.Log( "GALDEVEXGoogleStore OnPurchaseRestoreAnswer " + message );
 		if ( null != g_listener ) {
 			g_listener.OnPurchaseRestoreAnswer( ParseState( message ) );
 		}

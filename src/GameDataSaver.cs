@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Keeps whether its object is on across visits of a location: the state is stored when the
 /// location is left (a scene change is under way) under "<profile><level>GameData<path>", and put
-/// back when the object wakes on a later visit.
+/// back when the object starts on a later visit (after a zoom window has shown its children).
 /// </summary>
 public class GameDataSaver : MonoBehaviour
 {
@@ -13,6 +13,10 @@ public class GameDataSaver : MonoBehaviour
 	{
 		key = Profiles.GetCurrentProfileName() + Application.loadedLevel + "GameData" +
 			GameObjectsUtils.CreateFullPath(gameObject);
+	}
+
+	void Start()
+	{
 		if (IOUtils.Exists(key) && IOUtils.ReadInt(key) == 0)
 		{
 			gameObject.active = false;

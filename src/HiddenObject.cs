@@ -219,7 +219,6 @@ public class HiddenObject : MonoBehaviour
 														display = str1;
 														Debug.LogWarning("obj"+ display);
 													}
-												}
 												else
 												{
 													string str = display.Remove(0, 1);
@@ -227,6 +226,7 @@ public class HiddenObject : MonoBehaviour
 														display = str;
 														Debug.LogWarning("obj"+ display);
 													}
+												}
 												}
 												break;
 											}

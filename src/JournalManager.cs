@@ -28,6 +28,19 @@ public class JournalManager : MonoBehaviour
 		journal.SetActiveRecursively(false);
 	}
 
+	/// <summary>
+	/// Bios 0 to MAX_BIOS - 1 are erased, loaded or not.
+	/// </summary>
+	const int MAX_BIOS = 20;
+
+	public static void EraseData(string profile)
+	{
+		for (int i = 0; i < MAX_BIOS; i++)
+		{
+			IOUtils.Delete(profile + "JournalBio" + i);
+		}
+	}
+
 	public static void Uninit()
 	{
 		if (journal != null)

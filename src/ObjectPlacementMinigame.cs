@@ -432,6 +432,7 @@ public class ObjectPlacementMinigame : Minigame {
 						pos.holding_object_idx = -1;
 					}
 				}
+				o.placed = false;
 				
 				return;
 			}

@@ -12,6 +12,14 @@ public class Pardons
 	/// </summary>
 	const float SHOW_TIME = 3f;
 
+	public static void EraseData(string profile)
+	{
+		for (int i = 0; i < MAX_PARDONS; i++)
+		{
+			IOUtils.Delete(profile + "Pardon" + i);
+		}
+	}
+
 	public static void AddPardon(int idx)
 	{
 		if (idx < 0 || idx >= MAX_PARDONS)

@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class Posters
 {
+	public static void EraseData(string profile)
+	{
+		IOUtils.Delete(profile + "Posters");
+	}
+
 	public static void AddPoster()
 	{
 		string key = Profiles.GetCurrentProfileName() + "Posters";

@@ -147,7 +147,7 @@ public class Profiles : MonoBehaviour
 			return;
 		string name = profile_names[index];
 		Debug.Log("delete profile " + name);
-		Savers.EraseData(name);
+		AreaSpecific.EraseData(name);
 		IOUtils.Delete(name + "GameMode");
 		profile_names.RemoveAt(index);
 		IOUtils.Delete("ProfileName" + profile_names.Count);

@@ -11,6 +11,19 @@ public class SaveGameManager
 		IOUtils.Store(profile + "SaveGame" + scene, 1);
 	}
 
+	/// <summary>
+	/// Scenes 0 to MAX_SCENES - 1 are erased.
+	/// </summary>
+	const int MAX_SCENES = 30;
+
+	public static void EraseData(string profile)
+	{
+		for (int i = 0; i < MAX_SCENES; i++)
+		{
+			IOUtils.Delete(profile + "SaveGame" + i);
+		}
+	}
+
 	public static bool SaveGameExists(string profile, int scene)
 	{
 		return IOUtils.Exists(profile + "SaveGame" + scene);

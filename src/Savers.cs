@@ -68,6 +68,13 @@ public class Savers : MonoBehaviour
 		{
 			erase(profile);
 		}
+		// The keys of the parts that keep no saver of their own.
+		SaveGameManager.EraseData(profile);
+		JournalManager.EraseData(profile);
+		Achievements.EraseData(profile);
+		Posters.EraseData(profile);
+		Pardons.EraseData(profile);
+		Archery.EraseData(profile);
 	}
 
 	void OnApplicationPause(bool pause)

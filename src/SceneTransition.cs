@@ -27,6 +27,7 @@ public class SceneTransition : MonoBehaviour
 		{
 			global::Loading.uninit = false;
 			Savers.Uninit();
+			AreaSpecific.UninitGame();
 		}
 		Application.LoadLevel(scene);
 	}

@@ -13,7 +13,7 @@ public static class Player
 	/// <summary>A first start on a new device: no saved keys, the game's statics as at launch.</summary>
 	public static void NewInstall()
 	{
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-prefs-" + Environment.ProcessId + ".txt");
 		File.Delete(PlayerPrefs.path);
 		Restart();
 	}

@@ -48,12 +48,15 @@ public class ProfileTests
 	{
 		CreateRobinAndMarian();
 		PlayerPrefs.SetInt("MarianGold", 30);
+		PlayerPrefs.SetInt("MarianSaveGame5", 1);
+		PlayerPrefs.SetInt("MarianJournalBio0", 1);
 		Player.Do("tap Marian/Delete", "tap DialogNo");
 		Assert.Equal(2, Profiles.CountProfiles());
 		Player.Do("tap Marian/Delete", "tap DialogYes");
 		Assert.Equal(1, Profiles.CountProfiles());
 		Assert.False(Player.Shows("Marian"));
 		Assert.False(PlayerPrefs.HasKey("MarianGold") || PlayerPrefs.HasKey("MarianGameMode"));
+		Assert.False(PlayerPrefs.HasKey("MarianSaveGame5") || PlayerPrefs.HasKey("MarianJournalBio0"));
 		Assert.Equal("Robin", Profiles.GetCurrentProfileName());
 		Assert.Equal(0, Engine.errors);
 	}

@@ -325,7 +325,8 @@ namespace UnityEngine
 	{
 		public float duration = 1;
 		public bool loop;
-		float started = -1;
+		/// <summary>Plays from its creation, as a system set to play on awake does.</summary>
+		float started = Time.time;
 		public bool isPlaying { get { return started >= 0 && (loop || Time.time < started + duration); } }
 		public void Play() { started = Time.time; }
 		public void Stop() { started = -1; }

@@ -48,6 +48,7 @@ namespace UnityEngine
 			pending_level = -1;
 			suspend = building_asset = errors = 0;
 			Time.Reset();
+			Random.seed = 1;
 			Input.Reset();
 			Resources.Reset();
 			Application.loadedLevel = -1;
@@ -291,7 +292,11 @@ namespace UnityEngine
 				copy = CopyTree(go, null, map);
 				Engine.building_asset = asset;
 				foreach (KeyValuePair<object, object> p in map)
-					if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, p.Key.GetType(), map);
+					if (p.Key is Component && !(p.Key is Transform))
+					{
+						CopyFields(p.Key, p.Value, p.Key.GetType(), map);
+						FillSerialized(p.Value, 0);
+					}
 			}
 			finally { Engine.suspend--; }
 			copy.name = go.name + "(Clone)";
@@ -331,12 +336,40 @@ namespace UnityEngine
 				if (t == typeof(Behaviour)) { ((Behaviour)to).enabled = ((Behaviour)from).enabled; break; }
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = engine || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+					bool serialized = engine || Serialized(f);
 					if (!serialized || f.IsInitOnly) continue;
 					object v;
 					if (CopyValue(f.GetValue(from), f.FieldType, map, out v)) f.SetValue(to, v);
 				}
 			}
+		}
+
+		static bool Serialized(FieldInfo f) { return (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false); }
+
+		/// <summary>As the engine's serializer leaves them: no serialized array, list or plain serializable object is null.</summary>
+		internal static void FillSerialized(object o, int depth)
+		{
+			if (depth > 7 || o.GetType().Namespace == "UnityEngine") return;
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!Serialized(f) || f.IsInitOnly || f.GetValue(o) != null) continue;
+					Type ft = f.FieldType;
+					if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.Namespace == null)
+					{
+						object n = New(ft);
+						FillSerialized(n, depth + 1);
+						f.SetValue(o, n);
+					}
+				}
+		}
+
+		static object New(Type t)
+		{
+			return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 		}
 
 		static bool CopyValue(object v, Type type, Dictionary<object, object> map, out object result)
@@ -375,8 +408,7 @@ namespace UnityEngine
 			}
 			if (type.IsSerializable && !(v is Delegate))
 			{
-				object n = v.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(v.GetType(), true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
+				object n = New(v.GetType());
 				CopyFields(v, n, v.GetType(), map);
 				result = n;
 				return true;

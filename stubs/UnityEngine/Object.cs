@@ -107,6 +107,7 @@ namespace UnityEngine
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
 				if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(t, true);
+			Cloner.FillSerialized(c, 0);
 			Attach(c);
 			Engine.Added(c);
 			return c;

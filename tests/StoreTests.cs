@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using GoogleBilling = com.pelbetia.unity3d.google.StoreBridge;
+
+public class StoreTests
+{
+	static void ToMenu()
+	{
+		Player.NewInstall();
+		Player.Do("wait 4", "type Robin", "tap Done");
+	}
+
+	/// <summary>Runs the commands and gives what the game logged meanwhile.</summary>
+	static string Log(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { Player.Do(commands); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
+	[Fact]
+	public void BuyingAsksTheStoreWhichAnswersUnpaidAndTheBuyButtonStays()
+	{
+		ToMenu();
+		Assert.Contains("OnPurchaseAnswer()CANCELED", Log("tap Purchase"));
+		Assert.Equal(0, GoogleInAppPurchase.demo_google);
+		Assert.False(PlayerPrefs.HasKey(GoogleInAppPurchase.unlocked_google));
+		Assert.True(Player.Shows("Purchase"));
+	}
+
+	[Fact]
+	public void APaidPurchaseUnlocksTheGameAndRemovesTheBuyButton()
+	{
+		ToMenu();
+		GoogleBilling.paid = true;
+		Player.Do("tap Purchase");
+		Assert.Equal(1, GoogleInAppPurchase.demo_google);
+		Assert.Equal(1, PlayerPrefs.GetInt("HAS_PURCHASED_RQ"));
+		Assert.False(Player.Shows("Purchase"));
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void RestoringFindsNothingUntilTheStoreKnowsThePurchase()
+	{
+		ToMenu();
+		Assert.Contains("OnPurchaseRestoreAnswer()NOTOWNED", Log("tap AlreadyPaid"));
+		Assert.True(Player.Shows("Purchase"));
+		GoogleBilling.paid = true;
+		Player.Do("tap AlreadyPaid");
+		Assert.Equal(1, GoogleInAppPurchase.demo_google);
+		Assert.False(Player.Shows("Purchase"));
+	}
+
+	[Fact]
+	public void ThePaywallStaysForAPlayerWhoHasNotBoughtOnAmazon()
+	{
+		ToVillage();
+		Player.Do("tap ToForest", "tap ToForest", "wait 5");
+		Assert.Equal(Scenes.FOREST, Application.loadedLevel);
+		Assert.False(GALDEVEXAmazon.IsAvailable());
+		Assert.Equal(0, AmazonIAPEventListener.demo_android);
+		Assert.True(Player.Shows("Paywall"));
+	}
+
+	[Fact]
+	public void TheFullGameHidesTheUpgradeButton()
+	{
+		ToMenu();
+		Assert.True(ExternSupport.full);
+		Assert.False(Player.Shows("Upgrade"));
+	}
+
+	[Fact]
+	public void InADemoUpgradeOpensThePurchasePopUpWhoseButtonsCloseIt()
+	{
+		Player.NewInstall();
+		ExternSupport.full = false; // a demo build
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Upgrade");
+		Assert.True(PurchaseScreen.Showing());
+		Assert.False(Host.Find("Play").collider.enabled);
+		Player.Do("tap UpgradeHide", "wait 2");
+		Assert.False(PurchaseScreen.Showing());
+		Assert.Equal(MainMenu.MAIN_MENU_SCENE_IDX, Application.loadedLevel);
+		Player.Do("tap Upgrade", "tap UpgradeBtn");
+		Assert.False(PurchaseScreen.Showing());
+		Assert.True(ExternSupport.full);
+		Assert.False(Player.Shows("Upgrade"));
+		Assert.True(Host.Find("Play").collider.enabled);
+		Assert.Equal(0, Engine.errors);
+	}
+
+	static void ToVillage()
+	{
+		ToMenu();
+		Player.Do("tap Play", "tap Play", "wait 2");
+	}
+
+	[Fact]
+	public void ASolvedPuzzleAsksTheAdServiceTwiceAndNoAdShows()
+	{
+		ToVillage();
+		string log = Log("tap Discs", "tap EastDisc", "wait 1", "tap MiddleDisc", "wait 3").Replace("\r", "");
+		// Once on every call, once more when the puzzle spot's count is reached (every puzzle).
+		Assert.Contains("ShowInterstitial\nad not available: 0 error:0\nad not available: 0 error:0\n", log);
+	}
+
+	[Fact]
+	public void AFinishedHiddenObjectSceneAsksOnlyOnceTillItsSpotCountIsReached()
+	{
+		ToVillage();
+		Player.Do("tap Market", "wait 3");
+		string log = "";
+		// Only the names on the list can be found, so the player goes round the stall until it is done.
+		for (int round = 0; round < 3; round++)
+			foreach (string item in new[] { "Apple_group_1", "Apple_group_2", "Apple_group_3", "Horseshoe", "Lantern", "Pail", "Horn", "Basket" })
+			{
+				GameObject go = Host.Find(item);
+				if (go != null && go.collider != null && go.collider.enabled) log += Log("tap " + item, "wait 2");
+			}
+		Assert.Contains("ShowInterstitial\nad not available: 0 error:0\n", log.Replace("\r", ""));
+		Assert.Equal(2, log.Split("ad not available").Length);
+	}
+}
