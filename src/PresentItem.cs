@@ -16,11 +16,7 @@ public class PresentItem : MonoBehaviour
 		HudManager.present = null;		
 		CollidersUtils.StackCollidersEnable();
 		// The new item waited hidden and untouchable behind the pop-up (Hud._AddItem).
-		foreach (GameObject item in HudManager.hud.hud_items)
-		{
-			item.renderer.enabled = true;
-			item.collider.enabled = true;
-		}
+		HudManager.hud.ChangeLevel();
 		// This destroys the parent, so the item must sit under a container object.
 		GameObjectsUtils.DeepDestroy(transform.parent.gameObject);
 		instances--;
