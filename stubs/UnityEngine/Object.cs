@@ -178,7 +178,7 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.objects.ToArray())
 			{
 				if (go.destroyed || go.asset || !go.activeInHierarchy || go.name != parts[0]) continue;
-				if (parts.Length > 1 && (go.transform.parent != null || name.IndexOf('/') < 0)) continue;
+				if (parts.Length > 1 && go.transform.parent != null) continue;
 				if (parts.Length == 1) return go;
 				Transform t = go.transform.Find(name.TrimStart('/').Substring(parts[0].Length + 1));
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
