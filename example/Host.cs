@@ -175,7 +175,7 @@ public static class Host
 		Renderer r = go.renderer;
 		PackedSprite sprite = go.GetComponent<PackedSprite>();
 		bool tap = go.collider != null && go.collider.enabled;
-		bool draws = ((r != null && r.enabled) || sprite != null || tap) && OnScreen(go);
+		bool draws = r != null && r.enabled && OnScreen(go);
 		if (draws)
 		{
 			sb.Append(new string(' ', depth * 2)).Append(go.name);

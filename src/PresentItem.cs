@@ -15,11 +15,19 @@ public class PresentItem : MonoBehaviour
 	{		
 		HudManager.present = null;		
 		CollidersUtils.StackCollidersEnable();
-		// The new item waited hidden and untouchable behind the pop-up (Hud._AddItem).
-		HudManager.hud.ChangeLevel();
 		// This destroys the parent, so the item must sit under a container object.
 		GameObjectsUtils.DeepDestroy(transform.parent.gameObject);
 		instances--;
+		// The new items waited hidden and untouchable behind the pop-ups (Hud._AddItem); the last
+		// pop-up to close shows them, on whatever page they are.
+		if (instances == 0)
+		{
+			foreach (GameObject item in HudManager.hud.hud_items)
+			{
+				item.renderer.enabled = true;
+				item.collider.enabled = true;
+			}
+		}
 		Debug.Log("PresentItem");
 	}	
 }

@@ -70,14 +70,17 @@ public class HudTests
 	{
 		EnterVillage();
 		OpenChest();
-		Player.Do("tap Mine", "tap NewItemPanel", "tap Atlas", "tap NewItemPanel", "tap Sack");
-		for (int i = 0; i < 4; i++) Player.Do("tap NewItemPanel");
+		// The sack's four items fill the bar: Bread and Letter are received into no free slot.
+		Player.Do("tap Mine", "tap NewItemPanel", "tap Atlas", "tap NewItemPanel", "tap Sack", "tap NewItemPanel");
+		Assert.DoesNotContain("Key (tap)", Host.Look());
+		for (int i = 0; i < 3; i++) Player.Do("tap NewItemPanel");
 		Assert.False(Player.Shows("ArrowLeft"));
 		Player.Do("tap ArrowRight");
 		Assert.Equal(new Vector3(-300, -340, 0), Host.Find("Bread").transform.localPosition);
 		Assert.Equal(1000, Host.Find("Key").transform.localPosition.x);
 		Assert.Equal(0, Host.Find("DotGlow").transform.position.x);
 		Assert.True(Host.Find("Bread").collider.enabled);
+		Assert.Contains("Bread (tap)", Host.Look());
 		Player.Do("tap ArrowLeft");
 		Assert.Equal(new Vector3(-300, -340, 0), Host.Find("Key").transform.localPosition);
 		Assert.Equal(-40, Host.Find("DotGlow").transform.position.x);
