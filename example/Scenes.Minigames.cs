@@ -45,6 +45,9 @@ public static partial class Scenes
 	{
 		GearsMinigame mg = MgWindow<GearsMinigame>(location, "Clock");
 		mg.condition.custom_completion = true;
+		// Not skippable at first: only then does a taken place hide its hint, so the coin can't go
+		// on a place that holds a gear.
+		mg.skippable = false;
 		GameObject win = mg.gameObject;
 		GameObject axle = Art("Axle", win, -75, 0, 10, 10, -2);
 		Add<ConstantRotation>(axle);
@@ -59,12 +62,16 @@ public static partial class Scenes
 			places[i].hold_gear_idx = -1;
 			Add<GearRotation>(go);
 		}
+		// Each place has a hint, shown while it is free; only the small gear's one takes the coin.
+		places[0].place_gear = Add<PlaceGear>(Art("LargeHint", places[0].gameObject, 0, 0, 40, 40, 2));
+		places[2].place_gear = Add<PlaceGear>(Art("SpareHint", places[2].gameObject, 0, 0, 40, 40, 2));
 		mg.rotation_root.neighbours.Add(Link(places[0], Gear.GearType.GearType_Large));
 		places[0].GetComponent<GearRotation>().neighbours.Add(Link(places[1], Gear.GearType.GearType_Small));
 		// Gears in the order of the window's children: the large one is 0.
 		Gear large = MakeGear("LargeGear", win, Gear.GearType.GearType_Large, places[0]);
 		large.transform.localPosition = new Vector3(60, -45, -1);
 		places[2].hold_gear_idx = 0;
+		Hidden(mg, places[2].place_gear.gameObject);
 		Gear small = MakeGear("SmallGear", win, Gear.GearType.GearType_Small, places[1]);
 		Hidden(mg, small.gameObject);
 		// The coin dropped on the small gear's place puts the small gear there.
@@ -76,6 +83,13 @@ public static partial class Scenes
 		put.custom_event_script = hint;
 		put.custom_event_function = "PlaceSmallGear";
 		Use(hint, COIN, put, false);
+		// Once the coin is in, no hint takes an item any more, and the gears may be skipped.
+		GameObject skip = Box("GearsSkippable", win, 0, 0, 1, 1, 5);
+		Hidden(mg, skip);
+		put.tap_simulation = Add<TapInteraction>(skip);
+		put.tap_simulation.action = new EventAction();
+		put.tap_simulation.action.custom_event_script = win;
+		put.tap_simulation.action.custom_event_function = "MakeSkippable";
 	}
 
 	static RotationNeighbour Link(GearPlacement place, Gear.GearType type)
@@ -168,6 +182,9 @@ public static partial class Scenes
 		b.correct_action = new EventAction();
 		b.correct_action.complete_action_list_active.Add(home);
 		mg.condition.complete_condition_list_active.Add(home);
+		// A skip leaves what a solve does: each block at its end, drawn there by its home.
+		mg.skip_action.complete_action_list_disabled.Add(b.gameObject);
+		mg.skip_action.complete_action_list_active.Add(home);
 	}
 
 	// Two dials (each starts at a random eighth) and the lever that tries them: the first must

@@ -53,7 +53,7 @@ public class HiddenObject : MonoBehaviour
     /// </summary>
     public static void Init()
     {
-        not_used_hint_count = IOUtils.ReadInt(Profiles.GetCurrentProfileName() + "HintCount");
+        not_used_hint_count = IOUtils.ReadInt(Profiles.GetCurrentProfileName() + "NotUsedHintCount");
         print("hint count " + not_used_hint_count);
     }
 	void Start ()
@@ -1181,7 +1181,7 @@ public class HiddenObject : MonoBehaviour
     /// </summary>
     public static void EraseData(string profile)
     {
-        IOUtils.Delete(profile + "HintCount");
+        IOUtils.Delete(profile + "NotUsedHintCount");
     }
 	/// <summary>
 	/// Key layout, with str = profile + level + "HO" + scene_ho_count: str holds the stack count,
@@ -1198,7 +1198,7 @@ public class HiddenObject : MonoBehaviour
         // DeleteKeys reads the old counts to reach the nested keys, so it has to run before the
         // new counts overwrite them.
         DeleteKeys(Profiles.GetCurrentProfileName(), Application.loadedLevel, this.scene_ho_count, current_play_count);
-        IOUtils.Store(Profiles.GetCurrentProfileName() + "HintCount", not_used_hint_count);
+        IOUtils.Store(Profiles.GetCurrentProfileName() + "NotUsedHintCount", not_used_hint_count);
 		string str = Profiles.GetCurrentProfileName() + Application.loadedLevel + "HO" + this.scene_ho_count;
 		Debug.LogWarning("key" + str);
         if (current_play_count < hidden_objects.Length)

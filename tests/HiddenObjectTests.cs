@@ -124,6 +124,16 @@ public class HiddenObjectTests
 	}
 
 	[Fact]
+	public void ARoundWithoutAHintAfterATripToTheForestUnlocksItsAchievement()
+	{
+		OpenMarket();
+		Player.Do("tap CloseButton", "tap ToForest", "tap ToForest", "wait 8", "tap ToVillage", "tap ToVillage", "wait 8", "tap Market", "wait 1");
+		FindListed(7);
+		Player.Do("wait 3");
+		Assert.Equal(1, PlayerPrefs.GetInt("RobinAchievement30"));
+	}
+
+	[Fact]
 	public void AHalfDoneSceneComesBackWithTheSameItemsFoundAfterARestart()
 	{
 		OpenMarket();

@@ -43,6 +43,18 @@ public class MinigameTests
 	}
 
 	[Fact]
+	public void AGearOnThePlaceHidesItsHintSoTheCoinWaitsUntilItIsFree()
+	{
+		Player.NewInstall();
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2", "tap Sack");
+		Player.Do("tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap Clock", "wait 1");
+		Player.Do("drag LargeGear SmallPlace", "wait 1");
+		Assert.False(Player.Shows("GearHint"));
+		Player.Do("drag Coin GearHint", "drag LargeGear LargePlace", "wait 1", "drag Coin GearHint");
+		Closes("Clock");
+	}
+
+	[Fact]
 	public void RopesBringPlanksToTheBarAndEachInItsGapSolvesTheHouse()
 	{
 		Player.NewInstall();
@@ -86,6 +98,14 @@ public class MinigameTests
 		Player.Do("drag Bar TopEnd", "drag Bolt RightEnd", "wait 1");
 		Assert.Equal(new Vector3(0, 40, -5), At("Bar"));
 		Assert.Equal(new Vector3(50, 0, -5), At("Bolt"));
+		Closes("Sliding");
+	}
+
+	[Fact]
+	public void SkippedBlocksCompleteTheWindow()
+	{
+		Open("Sliding");
+		Player.Do("tap skip_minigame(Clone)");
 		Closes("Sliding");
 	}
 
