@@ -18,11 +18,10 @@ public static partial class Scenes
 	{
 		GameObject menu = Obj("Menu");
 		Art("Background", menu, 0, 0, 1024, 768, 10);
-		// Play: the way into the first location (ExitScene loads scene_idx + 1).
+		// Play: the way into the first location (its action's change_scene).
 		GameObject play = Box("Play", menu, 0, 0, 200, 60);
 		Label(play, "Play");
-		ExitScene exit = Add<ExitScene>(play);
-		exit.scene_idx = VILLAGE - 1;
+		StoryAction(Add<TapInteraction>(play)).change_scene = VILLAGE;
 		GameObject profiles = Box("Profiles", menu, -300, 250, 200, 60);
 		Label(profiles, "Profiles");
 		GameObject list = Obj("ProfileList", profiles, 300, -250, -50);

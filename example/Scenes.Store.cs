@@ -33,10 +33,14 @@ public static partial class Scenes
 		Add<UpgradeShow>(upgrade);
 	}
 
+	// The story flag of the way on to the forest's far side, taken.
+	public const int FAR_SIDE = 30;
+
 	// The paywall: it bars the forest's far side while the Amazon purchase is not made.
 	static partial void StoreHotspots(GameObject location, int level)
 	{
 		if (level != FOREST) return;
+		StoryTap("FarSide", location, -450, 0, 100, 300).game_static = FAR_SIDE;
 		GameObject paywall = Box("Paywall", location, -450, 0, 100, 300, -10);
 		Label(paywall, "Full game only");
 		Add<Paywall>(paywall);

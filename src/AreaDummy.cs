@@ -54,6 +54,7 @@ public class AreaDummy : MonoBehaviour
 		int[] list = movies;
 		movies = new int[0];
 		play_movie = true;
+		InputManager.ignore_inputs = true;
 		Loading.game_active = false;
 		dummy.StartCoroutine(dummy.PlayMovies(list, scene));
 	}
@@ -75,6 +76,7 @@ public class AreaDummy : MonoBehaviour
 		}
 		subtitle.gameObject.active = false;
 		play_movie = false;
+		InputManager.ignore_inputs = false;
 		SceneTransition.ChangeScene(scene);
 	}
 }

@@ -9,7 +9,7 @@ public class ArcheryTests
 		Player.NewInstall();
 		PlayerPrefs.SetInt("RobinGold", 1);
 		PlayerPrefs.SetInt("RobinGoldValue", gold);
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 1");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 1");
 	}
 
 	static void EnterField(string contest, int gold = 10)

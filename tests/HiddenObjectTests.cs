@@ -21,7 +21,7 @@ public class HiddenObjectTests
 			Player.Restart();
 			Player.Do("wait 4");
 		}
-		Player.Do("tap Play", "tap Play", "wait 1", "tap Market", "wait 1");
+		Player.Do("tap Play", "wait 1", "tap Market", "wait 1");
 	}
 
 	/// <summary>The names the list shows now.</summary>
@@ -106,7 +106,7 @@ public class HiddenObjectTests
 		Assert.True(GameStatics.IsActive(Scenes.MARKET_DONE));
 		Player.Do("tap ToForest", "tap ToForest", "wait 8");
 		Player.Restart();
-		Player.Do("wait 4", "tap Play", "tap Play", "wait 1");
+		Player.Do("wait 4", "tap Play", "wait 1");
 		Assert.False(Player.Shows("Market"));
 		Assert.Equal(0, Engine.errors);
 	}

@@ -7,7 +7,7 @@ public class HudTests
 	static void EnterVillage()
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2");
 	}
 
 	// The chest gives the key and two ropes: two pop-ups, the ropes merged into one.
@@ -116,7 +116,7 @@ public class HudTests
 		Assert.True(HudManager.HasItem(Scenes.KEY) && Player.Shows("Rope"));
 		Player.Do("quit");
 		Player.Restart();
-		Player.Do("wait 4", "tap Play", "tap Play", "wait 2");
+		Player.Do("wait 4", "tap Play", "wait 2");
 		Assert.True(HudManager.HasItem(Scenes.KEY));
 		Assert.Equal("Ropes (2/3)", Label("Rope"));
 		Assert.Equal(1, PlayerPrefs.GetInt("RobinItemUsage1"));

@@ -6,7 +6,7 @@ public class LocationTests
 	static void EnterVillage()
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2");
 	}
 
 	static string Text(string name) { return Host.Find(name).GetComponent<TextMesh>().text; }
@@ -53,6 +53,16 @@ public class LocationTests
 		Assert.False(AreaDummy.play_movie);
 		Assert.Equal(Scenes.FOREST, Application.loadedLevel);
 		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void ATouchDuringAMovieReachesNothingAndTheHudIsThereAfterIt()
+	{
+		EnterVillage();
+		Player.Do("tap ToForest", "tap ToForest", "wait 1", "tap Cupboard");
+		Assert.False(Player.Shows("CupboardWindow"));
+		Player.Do("wait 3");
+		Assert.True(Player.Shows("Gold") && Player.Shows("MenuButton"));
 	}
 
 	[Fact]
@@ -125,15 +135,15 @@ public class LocationTests
 		EnterVillage();
 		Player.Do("tap Purse", "tap Gate", "wait 3", "quit");
 		Player.Restart();
-		Player.Do("wait 4", "tap Play", "tap Play", "wait 2");
+		Player.Do("wait 4", "tap Play", "wait 2");
 		Assert.Equal("20", Text("Gold"));
 		Assert.True(Player.Shows("GateOpen") && !Player.Shows("Purse"));
 		Player.Do("tap MenuButton", "tap QuitToMainMenu", "tap DialogYes", "wait 2",
-			"tap Profiles", "tap New profile", "type Marian", "tap Done", "tap Play", "tap Play", "wait 2");
+			"tap Profiles", "tap New profile", "type Marian", "tap Done", "tap Play", "wait 2");
 		Assert.Equal("10", Text("Gold"));
 		Assert.True(Player.Shows("Purse") && Player.Shows("Gate"));
 		Player.Do("tap MenuButton", "tap QuitToMainMenu", "tap DialogYes", "wait 2",
-			"tap Profiles", "tap Robin", "tap HideProfiles", "tap Play", "tap Play", "wait 2");
+			"tap Profiles", "tap Robin", "tap HideProfiles", "tap Play", "wait 2");
 		Assert.Equal("20", Text("Gold"));
 		Assert.True(GameStatics.IsActive(Scenes.GATE_OPEN));
 		Assert.Equal(0, Engine.errors);

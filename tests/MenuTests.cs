@@ -78,13 +78,23 @@ public class MenuTests
 	public void PauseMenuResumesAndQuitsToTheMainMenuOnYes()
 	{
 		ToMenu();
-		Player.Do("tap Play", "tap Play", "wait 1", "tap MenuButton", "tap Resume");
+		Player.Do("tap Play", "wait 1", "tap MenuButton", "tap Resume");
 		Assert.False(Player.Shows("Resume"));
 		Player.Do("tap MenuButton", "tap QuitToMainMenu", "tap DialogNo");
 		Assert.Equal(Scenes.VILLAGE, Application.loadedLevel);
 		Player.Do("tap QuitToMainMenu", "tap DialogYes", "wait 2");
 		Assert.Equal(MainMenu.MAIN_MENU_SCENE_IDX, Application.loadedLevel);
 		Assert.False(Player.Shows("Resume"));
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void AFingerSlidingOffPlayLeavesTheMenuAsItWas()
+	{
+		ToMenu();
+		Player.Do("drag Play Options", "wait 1");
+		Assert.Equal(MainMenu.MAIN_MENU_SCENE_IDX, Application.loadedLevel);
+		Assert.False(Player.Shows("DirArrows(Clone)"));
 		Assert.Equal(0, Engine.errors);
 	}
 

@@ -6,7 +6,7 @@ public class MinigameTests
 	static void Open(string hotspot)
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2", "tap " + hotspot, "wait 1");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2", "tap " + hotspot, "wait 1");
 	}
 
 	static Vector3 At(string name) { return Host.Find(name).transform.localPosition; }
@@ -25,7 +25,7 @@ public class MinigameTests
 	public void GearsTurnWhenLinkedAndAllInPlaceSolveTheClock()
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2", "tap Sack");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2", "tap Sack");
 		Player.Do("tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap Clock", "wait 1");
 		Player.Do("drag LargeGear SmallPlace", "wait 1");
 		Assert.Equal(new Vector3(25, 0, -1), At("LargeGear"));
@@ -46,7 +46,7 @@ public class MinigameTests
 	public void RopesBringPlanksToTheBarAndEachInItsGapSolvesTheHouse()
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2", "tap Chest");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2", "tap Chest");
 		Player.Do("tap NewItemPanel", "tap NewItemPanel", "tap House", "wait 1");
 		Assert.False(Player.Shows("Plank1Bar"));
 		Player.Do("drag Rope Wall", "wait 1");

@@ -58,7 +58,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void ThePaywallStaysForAPlayerWhoHasNotBoughtOnAmazon()
+	public void ThePaywallStaysAndBarsTheFarSideUntilThePlayerHasBoughtOnAmazon()
 	{
 		ToVillage();
 		Player.Do("tap ToForest", "tap ToForest", "wait 5");
@@ -66,6 +66,13 @@ public class StoreTests
 		Assert.False(GALDEVEXAmazon.IsAvailable());
 		Assert.Equal(0, AmazonIAPEventListener.demo_android);
 		Assert.True(Player.Shows("Paywall"));
+		Player.Do("tap FarSide");
+		Assert.False(GameStatics.IsActive(Scenes.FAR_SIDE));
+		// The Amazon store's answer to a player who has bought.
+		Host.Find("GALDEVEXAmazon").SendMessage("OnPurchaseAnswer", "RESTORED");
+		Player.Do("wait 0.1", "tap FarSide");
+		Assert.False(Player.Shows("Paywall"));
+		Assert.True(GameStatics.IsActive(Scenes.FAR_SIDE));
 	}
 
 	[Fact]
@@ -98,7 +105,7 @@ public class StoreTests
 	static void ToVillage()
 	{
 		ToMenu();
-		Player.Do("tap Play", "tap Play", "wait 2");
+		Player.Do("tap Play", "wait 2");
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public class TalkTests
 	static void EnterVillage()
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 1");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 1");
 	}
 
 	static string Hint() { return Host.Find("Message(Clone)").GetComponentInChildren<TextMesh>().text; }

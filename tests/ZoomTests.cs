@@ -7,7 +7,7 @@ public class ZoomTests
 	static void EnterVillage()
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2");
 	}
 
 	/// <summary>A text of the help list on the screen, as the look command shows it.</summary>
