@@ -46,7 +46,7 @@ public class MinigameTests
 	public void AGearOnThePlaceHidesItsHintSoTheCoinWaitsUntilItIsFree()
 	{
 		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "tap Play", "wait 2", "tap Sack");
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2", "tap Sack");
 		Player.Do("tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap Clock", "wait 1");
 		Player.Do("drag LargeGear SmallPlace", "wait 1");
 		Assert.False(Player.Shows("GearHint"));
