@@ -12,6 +12,10 @@ public static partial class Scenes
 	public const int KEY = 0, ROPE = 1, ORE = 2, COIN = 3, ARROW = 4, COUNTRY = 5, BREAD = 6, LETTER = 7;
 	static readonly string[] hud_item_names = { "Key", "Rope", "Ore", "Coin", "Arrow", "Country", "Bread", "Letter" };
 	static readonly int[] hud_item_capacity = { 1, 3, 5, 5, 5, 3, 1, 1 };
+	// The yard's story flags: the hotspots taken, the door open, the bucket down, the fire lit and
+	// the map's three countries placed (from MAP_PLACED on), so they stay so.
+	public const int CHEST_TAKEN = 26, MINE_TAKEN = 27, ATLAS_TAKEN = 28, SACK_TAKEN = 29;
+	public const int DOOR_OPEN = 30, BUCKET_DOWN = 31, FIRE_LIT = 32, MAP_PLACED = 33;
 
 	static GameObject Prefab_HUD()
 	{
@@ -166,10 +170,10 @@ public static partial class Scenes
 	{
 		if (level != VILLAGE) return;
 		GameObject yard = Obj("Yard", location, 0, 0, -5);
-		Give(yard, "Chest", -300, 280, KEY, ROPE, ROPE);
-		Give(yard, "Mine", -150, 280, ORE, ORE);
-		Give(yard, "Atlas", 0, 280, COUNTRY, COUNTRY, COUNTRY);
-		Give(yard, "Sack", 150, 280, COIN, ARROW, BREAD, LETTER);
+		Give(yard, "Chest", -300, 280, CHEST_TAKEN, KEY, ROPE, ROPE);
+		Give(yard, "Mine", -150, 280, MINE_TAKEN, ORE, ORE);
+		Give(yard, "Atlas", 0, 280, ATLAS_TAKEN, COUNTRY, COUNTRY, COUNTRY);
+		Give(yard, "Sack", 150, 280, SACK_TAKEN, COIN, ARROW, BREAD, LETTER);
 
 		// The door opens with the key; the well takes the rope twice.
 		GameObject door = Box("Door", yard, -300, 150, 100, 140);
@@ -179,12 +183,14 @@ public static partial class Scenes
 		opens.complete_action_list_disabled.Add(door);
 		opens.complete_action_list_active.Add(open);
 		Use(door, KEY, opens, false);
+		Stays(yard, "Door", opens, DOOR_OPEN);
 		GameObject well = Box("Pulley", yard, -150, 150, 100, 140);
 		GameObject bucket = Art("Bucket", yard, -150, 150, 40, 40);
 		bucket.active = false;
 		EventAction lowers = new EventAction();
 		lowers.complete_action_list_active.Add(bucket);
 		Use(well, ROPE, lowers, false);
+		Stays(yard, "Bucket", lowers, BUCKET_DOWN);
 
 		// The furnace counts the ore (PutOre); the map takes one country a piece (AddCountries).
 		GameObject furnace = Box("Furnace", yard, 0, 150, 100, 140);
@@ -193,6 +199,7 @@ public static partial class Scenes
 		PutOre ore = Add<PutOre>(furnace);
 		ore.correct_quantity = new EventAction();
 		ore.correct_quantity.complete_action_list_active.Add(fire);
+		Stays(yard, "FurnaceFire", ore.correct_quantity, FIRE_LIT);
 		ore.wrong_quantity = new EventAction();
 		EventAction check = new EventAction();
 		check.custom_event_script = furnace;
@@ -208,20 +215,22 @@ public static partial class Scenes
 			placed.active = false;
 			countries.items_actions[i] = new EventAction();
 			countries.items_actions[i].complete_action_list_active.Add(placed);
+			Stays(yard, placed.name, countries.items_actions[i], MAP_PLACED + i);
 		}
 		ItemInteraction takes = Use(map, COUNTRY, new EventAction(), true);
 		takes.multiple_items = true;
 		takes.items_listener = countries;
 	}
 
-	// A hotspot that gives items and then goes.
-	static void Give(GameObject parent, string name, float x, float y, params int[] ids)
+	// A hotspot that gives items and then goes for good (its flag keeps it gone).
+	static void Give(GameObject parent, string name, float x, float y, int flag, params int[] ids)
 	{
 		GameObject go = Box(name, parent, x, y, 100, 80);
 		TapInteraction tap = Add<TapInteraction>(go);
 		tap.action = new EventAction();
 		tap.action.obtained_items = new List<int>(ids);
 		tap.action.complete_action_list_disabled.Add(go);
+		Stays(parent, name, tap.action, flag);
 		tap.over_action = new EventAction();
 		tap.out_action = new EventAction();
 	}

@@ -1,14 +1,17 @@
 // The host's close-up windows and first minigames: in the village, one hotspot for each in a row,
 // and behind it its window, which waits inactive until the hotspot is touched. A window's art is
 // one sprite whose size gives the frame's size; a marker "<name>Done" in the location shows when
-// its action runs. Also the prefabs the windows load: the frame, the close button, the zoom
-// camera, the skip button and the completion sign.
+// its action runs, and stays, with the hotspot gone, on later visits. Also the prefabs the windows
+// load: the frame, the close button, the zoom camera, the skip button and the completion sign.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
 {
 	const int HELP = 2;
+	// The story flags of the finished windows, one for each slot (0 to 17; the archery's are from
+	// 18), so they stay finished.
+	const int WINDOW_DONE = 0;
 	static int zoom_slot;
 
 	static partial void ZoomHotspots(GameObject location, int level)
@@ -31,6 +34,7 @@ public static partial class Scenes
 	/// <summary>A window of type T behind a hotspot called name; a minigame starts as soon as it is shown.</summary>
 	static T Window<T>(GameObject location, string name) where T : ZoomWindow
 	{
+		int flag = WINDOW_DONE + zoom_slot;
 		float x = -450 + zoom_slot++ * 60;
 		TapInteraction tap = Add<TapInteraction>(Box(name, location, x, -160, 50, 50, -5));
 		GameObject win = Obj(name + "Window", location, 0, 0, -100);
@@ -42,6 +46,7 @@ public static partial class Scenes
 		GameObject done = Art(name + "Done", location, x, -200, 40, 10, -5);
 		done.active = false;
 		zoom.action.complete_action_list_active.Add(done);
+		Stays(location, name, zoom.action, flag).action.complete_action_list_disabled.Add(tap.gameObject);
 		// Its size puts the frame (drawn by the top camera, in screen units) around the zoom
 		// camera's view, so the frame's buttons lie outside the content.
 		SpriteArt("Closeup", win, 0, 0, 830, 300, 20);
@@ -53,6 +58,20 @@ public static partial class Scenes
 		}
 		win.active = false;
 		return zoom;
+	}
+
+	/// <summary>
+	/// What an action shows and hides stays so after travel and a restart: the action sets the
+	/// story flag, and a chain on the flag shows and hides the same again (at once on a later visit).
+	/// </summary>
+	static EventChain Stays(GameObject location, string name, EventAction action, int flag)
+	{
+		action.game_static = flag;
+		EventChain chain = Chain(name + "Stays", location);
+		chain.condition.complete_condition_static_triggers.Add(flag);
+		chain.action.complete_action_list_active.AddRange(action.complete_action_list_active);
+		chain.action.complete_action_list_disabled.AddRange(action.complete_action_list_disabled);
+		return chain;
 	}
 
 	/// <summary>Objects of the window that stay off when it is shown, until the game turns them on.</summary>

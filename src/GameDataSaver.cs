@@ -4,6 +4,7 @@ using UnityEngine;
 /// Keeps whether its object is on across visits of a location: the state is stored when the
 /// location is left (a scene change is under way) under "<profile><level>GameData<path>", and put
 /// back when the object starts on a later visit (after a zoom window has shown its children).
+/// Each stored key is listed under "<profile>GameDataKeys", so the profile's erase can find them.
 /// </summary>
 public class GameDataSaver : MonoBehaviour
 {
@@ -29,6 +30,17 @@ public class GameDataSaver : MonoBehaviour
 		if (SceneTransition.Loading())
 		{
 			IOUtils.Store(key, gameObject.active ? 1 : 0);
+			string keys = IOUtils.ReadString(Profiles.GetCurrentProfileName() + "GameDataKeys");
+			if (!keys.Contains(key + "|")) IOUtils.Store(Profiles.GetCurrentProfileName() + "GameDataKeys", keys + key + "|");
 		}
+	}
+
+	public static void EraseData(string profile)
+	{
+		foreach (string key in IOUtils.ReadString(profile + "GameDataKeys").Split('|'))
+		{
+			IOUtils.Delete(key);
+		}
+		IOUtils.Delete(profile + "GameDataKeys");
 	}
 }

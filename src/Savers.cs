@@ -75,6 +75,7 @@ public class Savers : MonoBehaviour
 		Posters.EraseData(profile);
 		Pardons.EraseData(profile);
 		Archery.EraseData(profile);
+		GameDataSaver.EraseData(profile);
 	}
 
 	void OnApplicationPause(bool pause)

@@ -123,15 +123,20 @@ public class LocationTests
 	public void QuittingAndChangingProfileKeepEachProfilesProgress()
 	{
 		EnterVillage();
-		Player.Do("tap Purse", "tap Gate", "wait 3", "quit");
+		Player.Do("tap Purse", "tap Gate", "wait 3", "tap Chest", "tap NewItemPanel", "tap NewItemPanel", "tap Cupboard", "tap Lock", "wait 4");
+		Player.Do("tap ToForest", "tap ToForest", "wait 5", "tap ToVillage", "tap ToVillage", "wait 2");
+		Assert.True(Player.Shows("CupboardDone") && !Player.Shows("Cupboard") && !Player.Shows("Chest"));
+		Player.Do("quit");
 		Player.Restart();
 		Player.Do("wait 4", "tap Play", "tap Play", "wait 2");
 		Assert.Equal("20", Text("Gold"));
 		Assert.True(Player.Shows("GateOpen") && !Player.Shows("Purse"));
+		Assert.True(Player.Shows("CupboardDone") && !Player.Shows("Cupboard") && !Player.Shows("Chest"));
+		Assert.Equal(2, HudManager.hud.GetItemQuantity(Scenes.ROPE));
 		Player.Do("tap MenuButton", "tap QuitToMainMenu", "tap DialogYes", "wait 2",
 			"tap Profiles", "tap New profile", "type Marian", "tap Done", "tap Play", "tap Play", "wait 2");
 		Assert.Equal("10", Text("Gold"));
-		Assert.True(Player.Shows("Purse") && Player.Shows("Gate"));
+		Assert.True(Player.Shows("Purse") && Player.Shows("Gate") && Player.Shows("Chest") && Player.Shows("Cupboard"));
 		Player.Do("tap MenuButton", "tap QuitToMainMenu", "tap DialogYes", "wait 2",
 			"tap Profiles", "tap Robin", "tap HideProfiles", "tap Play", "tap Play", "wait 2");
 		Assert.Equal("20", Text("Gold"));

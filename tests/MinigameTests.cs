@@ -134,8 +134,9 @@ public class MinigameTests
 		Assert.True(Player.Shows("Melting"));
 		Assert.False(Player.Shows("Ember"));
 		Closes("Forge");
-		Player.Do("tap ToForest", "tap ToForest", "wait 8", "tap ToVillage", "tap ToVillage", "wait 8", "tap Forge", "wait 1");
-		Assert.True(Player.Shows("Crucible"));
-		Assert.False(Player.Shows("Ember"));
+		Player.Do("tap ToForest", "tap ToForest", "wait 8");
+		Assert.Equal(0, PlayerPrefs.GetInt("Robin6GameDataVillage#ForgeWindow#Ember"));
+		Player.Do("tap MenuButton", "tap QuitToMainMenu", "tap DialogYes", "wait 2", "tap Profiles", "tap Robin/Delete", "tap DialogYes");
+		Assert.False(PlayerPrefs.HasKey("Robin6GameDataVillage#ForgeWindow#Ember"));
 	}
 }
