@@ -77,6 +77,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (!enabled || !gameObject.activeInHierarchy) return new Bounds();
 				Vector3 s = Vector3.Scale(transform.lossyScale, size);
 				return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
 			}
@@ -91,6 +92,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (!enabled || !gameObject.activeInHierarchy) return new Bounds();
 				Vector3 s = transform.lossyScale;
 				float d = 2 * radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
 				return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d));
