@@ -34,7 +34,7 @@ public static partial class Scenes
 	}
 
 	// The story flag of the way on to the forest's far side, taken.
-	public const int FAR_SIDE = 30;
+	public const int FAR_SIDE = 36;
 
 	// The paywall: it bars the forest's far side while the Amazon purchase is not made.
 	static partial void StoreHotspots(GameObject location, int level)

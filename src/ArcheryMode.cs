@@ -80,8 +80,8 @@ public class ArcheryMode : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Projects the crosshair and each interaction into screen space and keeps those whose box
-	/// holds the crosshair centre.
+	/// Projects the crosshair and each interaction whose collider is on (a popup switches them off)
+	/// into screen space and keeps those whose box holds the crosshair centre.
 	/// </summary>
 	AbilityInteraction FindAbilityInteraction()
 	{
@@ -113,7 +113,7 @@ public class ArcheryMode : MonoBehaviour
 				scr_pos1.z = b.center.z;
 
 				Bounds cmp_b = CollidersUtils.CreateBounds(scr_pos, scr_pos1);
-				if ((cmp_b.Contains(b.center)) && (ab.InteractMatch()))
+				if ((ab.collider.enabled) && (cmp_b.Contains(b.center)) && (ab.InteractMatch()))
 				{
 					ints.Add(ab);
 					centers.Add(cmp_b.center);
