@@ -37,7 +37,7 @@ public class GameDataSaver : MonoBehaviour
 
 	public static void EraseData(string profile)
 	{
-		foreach (string key in IOUtils.ReadString(profile + "GameDataKeys").Split('|'))
+		foreach (string key in IOUtils.ReadString(profile + "GameDataKeys").Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries))
 		{
 			IOUtils.Delete(key);
 		}
