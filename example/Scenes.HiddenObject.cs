@@ -122,8 +122,8 @@ public static partial class Scenes
 		return go;
 	}
 
-	// The list under the scene (layer HONames, drawn by the list camera): the count of found items
-	// and the arrows of the scrolling list.
+	// The list under the scene (layer HONames, drawn by the list camera): the count of found items.
+	// The market's list is the stack list (HiddenObject.list_type 0), which has no arrows.
 	static GameObject Prefab_Hud_ho()
 	{
 		GameObject hud = Obj("Hud_ho");
@@ -132,8 +132,6 @@ public static partial class Scenes
 		FoundItems found = Add<FoundItems>(Text("FoundItems", hud, "", 90, -75).gameObject);
 		found.msg_found = new GameMessage(0, 9);
 		found.msg_of = new GameMessage(0, 10);
-		Add<HOButton>(Box("ListLeft", hud, -95, -90, 10, 20)).right = false;
-		Add<HOButton>(Box("ListRight", hud, 95, -90, 10, 20));
 		return hud;
 	}
 

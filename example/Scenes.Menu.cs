@@ -33,7 +33,7 @@ public static partial class Scenes
 		Label(Box("HideProfiles", list, 120, -150, 160, 40), "Close");
 		Add<HideProfiles>(list.transform.Find("HideProfiles").gameObject);
 		list.SetActiveRecursively(false);
-		Add<Profiles>(profiles);
+		Add<Profiles>(profiles).profile_shower = list.GetComponent<ProfileShower>();
 		Label(Box("Options", menu, -350, 100, 200, 50), "Options");
 		Add<ShowOptions>(menu.transform.Find("Options").gameObject);
 		Label(Box("Credits", menu, -350, 30, 200, 50), "Credits");

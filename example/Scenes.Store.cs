@@ -16,7 +16,7 @@ public static partial class Scenes
 		Add<AmazonIAPEventListener>(amazon);
 		Add<galdevexAndroid>(Obj("galdevexAndroid"));
 		Add<galdevex_FuseBoxx>(Obj("galdevex_FuseBoxx"));
-		// GALDEVEXChartboost is no scene object: InitializeChartboost adds it to a holder.
+		// GALDEVEXChartboost is in no scene: nothing calls InitializeChartboost, which adds it.
 	}
 
 	// The menu's buy (gone once paid), restore and upgrade (shown only in a demo) buttons.

@@ -19,10 +19,8 @@ public class Abilities
 	/// The ability in use, -1 for none.
 	/// </summary>
 	internal static int selected = -1;
-	static GameObject selected_icon = null;
 
 	/// <summary>
-	/// icon is the ability's HUD icon (may be null); it plays its first animation while selected.
 	/// allow_exit and fire are handed to ArcheryMode.Set.
 	/// </summary>
 	public static void SelectAbility(GameObject icon, int idx, bool allow_exit, bool fire)
@@ -35,12 +33,6 @@ public class Abilities
 
 		UnselectAbility();
 		selected = idx;
-		selected_icon = icon;
-		if (selected_icon != null)
-		{
-			PackedSprite ps = selected_icon.GetComponent<PackedSprite>();
-			if (ps != null) ps.DoAnim(0);
-		}
 		ArcheryMode.Set(true, allow_exit, fire);
 	}
 
@@ -49,12 +41,6 @@ public class Abilities
 	/// </summary>
 	public static void UnselectAbility()
 	{
-		if (selected_icon != null)
-		{
-			PackedSprite ps = selected_icon.GetComponent<PackedSprite>();
-			if (ps != null) ps.RevertToStatic();
-		}
-		selected_icon = null;
 		selected = -1;
 	}
 }

@@ -14,8 +14,7 @@ public class AbilityPictures : MonoBehaviour
 	PackedSprite anim;
 
 	/// <summary>
-	/// owner (may be null) gives the picture its x and y; flip mirrors it; animate plays its first
-	/// animation, and Showing waits for that animation to end.
+	/// animate plays the picture's first animation, and Showing waits for that animation to end.
 	/// </summary>
 	public static void Show(GameObject owner, int idx, bool flip, bool animate)
 	{
@@ -30,10 +29,10 @@ public class AbilityPictures : MonoBehaviour
 			}
 		}
 		if (instance != null)
-			instance._Show(owner, idx, flip, animate);
+			instance._Show(idx, animate);
 	}
 
-	void _Show(GameObject owner, int idx, bool flip, bool animate)
+	void _Show(int idx, bool animate)
 	{
 		gameObject.SetActiveRecursively(true);
 		anim = null;
@@ -43,13 +42,6 @@ public class AbilityPictures : MonoBehaviour
 		}
 		if (idx < 0 || idx >= pictures.Length)
 			return;
-
-		Transform pic = pictures[idx].transform;
-		if (owner != null)
-			pic.position = new Vector3(owner.transform.position.x, owner.transform.position.y, pic.position.z);
-		Vector3 scale = pic.localScale;
-		scale.x = flip ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x);
-		pic.localScale = scale;
 
 		PackedSprite ps = pictures[idx].GetComponent<PackedSprite>();
 		if (animate && ps != null && ps.animations.Length > 0)

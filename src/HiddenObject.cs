@@ -1185,9 +1185,9 @@ public class HiddenObject : MonoBehaviour
     }
 	/// <summary>
 	/// Key layout, with str = profile + level + "HO" + scene_ho_count: str holds the stack count,
-	/// str+i the group count of stack i, str+i#j the parts left in group j, str+i#j#Multiple 1 for a
-	/// multi-part group, and str+i#j#k that part's child index. Found groups get no part count, and
-	/// ReadKeys reads a count of 0 as found.
+	/// str+i the group count of stack i, str+i#j the parts left in group j, and str+i#j#k that
+	/// part's child index. Found groups get no part count, and ReadKeys reads a count of 0 as
+	/// found.
 	/// </summary>
 	private void SaveHO()
 	{
@@ -1222,7 +1222,6 @@ public class HiddenObject : MonoBehaviour
                 if (!go.found)
                 {
                     IOUtils.Store(str + i + "#" + j, go.ho_group.Count);
-                    IOUtils.Store(str + i + "#" + j + "#Multiple", go.multiple ? 1 : 0);
                     for (int k = 0; k < go.ho_group.Count; k++)
                     {
                         // Stays -1 when the object is not a direct child of this transform;
@@ -1308,7 +1307,9 @@ public class HiddenObject : MonoBehaviour
 					GroupObject go = new GroupObject();
 					stack.items.Add(go);
 					int child_count = IOUtils.ReadInt(str + i + "#" + j);
-					if(child_count > 1 || IOUtils.ReadInt(str + i + "#" + j + "#Multiple") == 1)
+					// Group type comes only from the saved part count, so a multi-part group with
+					// one part left loads as a single item.
+					if(child_count > 1)
 						go.multiple = true;
 					else if(child_count == 0)
 						go.found = true;
@@ -1367,7 +1368,6 @@ public class HiddenObject : MonoBehaviour
 						IOUtils.Delete(str + j + "#" + i + "#" + k);
 					}
 					IOUtils.Delete(str + j + "#" + i);
-					IOUtils.Delete(str + j + "#" + i + "#Multiple");
                 }
 				IOUtils.Delete(str + j);
 			}

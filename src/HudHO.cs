@@ -11,12 +11,10 @@ public class HudHO : MonoBehaviour
 
 	void Start()
 	{
-		// The arrows only work on the scrolling list, so without a slide camera they stay hidden.
 		HOButton[] buttons = GetComponentsInChildren<HOButton>(true);
 		foreach (HOButton b in buttons)
 		{
 			b.hud = this;
-			b.gameObject.SetActiveRecursively(slide_camera != null);
 		}
 	}
 }

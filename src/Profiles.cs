@@ -74,16 +74,6 @@ public class Profiles : MonoBehaviour
 		return GetProfileName(current_profile);
 	}
 
-	void Awake()
-	{
-		// Without a set list, the first one under this object is used, shown or hidden.
-		ProfileShower[] showers = GetComponentsInChildren<ProfileShower>(true);
-		if (profile_shower == null && showers.Length > 0)
-		{
-			profile_shower = showers[0];
-		}
-	}
-
 	/// <summary>
 	/// A first run has no profile, so the name popup opens at once.
 	/// </summary>

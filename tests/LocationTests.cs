@@ -110,13 +110,15 @@ public class LocationTests
 	}
 
 	[Fact]
-	public void TheYellowFlyComesAndIsCaught()
+	public void TheYellowFlyComesAndItsCatchAddsAHint()
 	{
 		EnterVillage();
 		Player.Do("wait 19");
 		Assert.True(Player.Shows("YellowFly(Clone)"));
 		Player.Do("tap YellowFly(Clone)");
 		Assert.False(Player.Shows("YellowFly(Clone)"));
+		Player.Do("quit");
+		Assert.Equal(4, PlayerPrefs.GetInt("RobinHintCount"));
 	}
 
 	[Fact]

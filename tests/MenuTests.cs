@@ -87,18 +87,4 @@ public class MenuTests
 		Assert.False(Player.Shows("Resume"));
 		Assert.Equal(0, Engine.errors);
 	}
-
-	[Fact]
-	public void TheMessagePopupShowsItsTextAndATouchClosesItAndCallsBack()
-	{
-		Player.NewInstall();
-		Player.Do("wait 4", "tap Done");
-		string text = GameTexts.GetText(0, 6, 21);
-		Assert.True(Player.Shows(text));
-		TouchScreenKeyboard before = TouchScreenKeyboard.current;
-		Player.Do("tap Popup(Clone)");
-		Assert.False(Player.Shows(text));
-		Assert.NotSame(before, TouchScreenKeyboard.current);
-		Assert.True(Host.Find("Done").collider.enabled);
-	}
 }

@@ -27,6 +27,7 @@ public class ProfileTests
 		Assert.True(Player.Shows(GameTexts.GetText(0, 6, 21)));
 		Player.Do("tap Popup(Clone)", "type Robin", "tap Done", "tap Profiles", "tap New profile", "type Robin", "tap Done");
 		Assert.True(Player.Shows(GameTexts.GetText(0, 7, 21)));
+		Assert.False(Player.Shows(GameTexts.GetText(0, 6, 21)));
 		Assert.Equal(1, Profiles.CountProfiles());
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's built-in components and assets: orthographic cameras,
-// colliders and ray casts, renderers and text meshes (nothing is drawn), sound and animation
-// (which only count as playing for their length), and the small asset types.
+// colliders and ray casts, renderers and text meshes (nothing is drawn), sound (which only
+// counts as playing for its length), and the small asset types.
 using System;
 using System.Collections.Generic;
 
@@ -202,7 +202,6 @@ namespace UnityEngine
 		public Color32[] GetPixels32() { return new Color32[width * height]; }
 		public void SetPixels32(Color32[] c) { }
 		public bool Resize(int w, int h, TextureFormat format, bool mipmap) { width = w; height = h; return true; }
-		public bool LoadImage(byte[] data) { return data != null; }
 		public void Apply() { }
 	}
 	public struct Color32
@@ -237,83 +236,6 @@ namespace UnityEngine
 		public float time { get { return isPlaying ? Time.time - started : 0; } }
 		public void Play() { started = Time.time; }
 		public void Stop() { started = -1; }
-		public void Pause() { started = -1; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float v) { }
-	}
-
-	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
-	public enum PlayMode { StopSameLayer, StopAll }
-
-	public class AnimationClip : Object
-	{
-		public float length = 1;
-		public WrapMode wrapMode;
-	}
-
-	public class AnimationState
-	{
-		public AnimationClip clip;
-		public string name { get { return clip.name; } }
-		public float length { get { return clip.length; } }
-		public float speed = 1, weight = 1;
-		public float time;
-		public bool enabled;
-		public WrapMode wrapMode;
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
-	}
-
-	/// <summary>Plays its clips by name; a clip counts as playing for its length.</summary>
-	public class Animation : Behaviour
-	{
-		public AnimationClip clip;
-		public AnimationClip[] clips = new AnimationClip[0];
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
-		AnimationState playing;
-		float started;
-
-		public AnimationState this[string name]
-		{
-			get
-			{
-				foreach (AnimationClip c in All())
-					if (c.name == name) { AnimationState s = new AnimationState(); s.clip = c; s.time = Playing(name) ? Time.time - started : 0; return s; }
-				return null;
-			}
-		}
-		List<AnimationClip> All()
-		{
-			List<AnimationClip> l = new List<AnimationClip>(clips);
-			if (clip != null && !l.Contains(clip)) l.Add(clip);
-			return l;
-		}
-		bool Playing(string name)
-		{
-			if (playing == null) return false;
-			WrapMode w = playing.clip.wrapMode != WrapMode.Default ? playing.clip.wrapMode : wrapMode;
-			bool on = w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever || Time.time < started + playing.length;
-			return on && (name == null || playing.name == name);
-		}
-		public bool isPlaying { get { return Playing(null); } }
-		public bool IsPlaying(string name) { return Playing(name); }
-		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(string name)
-		{
-			AnimationState s = this[name];
-			if (s == null) return false;
-			playing = s;
-			started = Time.time;
-			return true;
-		}
-		public bool Play(string name, PlayMode mode) { return Play(name); }
-		public void CrossFade(string name) { Play(name); }
-		public void Stop() { playing = null; }
-		public void Stop(string name) { if (Playing(name)) playing = null; }
-		public void Rewind() { started = Time.time; }
-		public void Sample() { }
-		public int GetClipCount() { return All().Count; }
-		public void AddClip(AnimationClip c, string name) { c.name = name; List<AnimationClip> l = new List<AnimationClip>(clips); l.Add(c); clips = l.ToArray(); }
 	}
 
 	public class Rigidbody : Component

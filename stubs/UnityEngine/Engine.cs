@@ -22,7 +22,6 @@ namespace UnityEngine
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, float>> to_destroy = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 		internal static int suspend, building_asset;
 		static int pending_level = -1;
 
@@ -30,8 +29,8 @@ namespace UnityEngine
 		{
 			public MonoBehaviour target;
 			public string method;
-			public float time, rate;
-			public Invocation(MonoBehaviour target, string method, float time, float rate) { this.target = target; this.method = method; this.time = time; this.rate = rate; }
+			public float time;
+			public Invocation(MonoBehaviour target, string method, float time) { this.target = target; this.method = method; this.time = time; }
 		}
 
 		/// <summary>Forgets every object and pending call: a new start of the player.</summary>
@@ -100,7 +99,7 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (i.time > Time.time || !invokes.Contains(i)) continue;
-				if (i.rate < 0) invokes.Remove(i); else i.time += Math.Max(i.rate, Time.deltaTime);
+				invokes.Remove(i);
 				if (!i.target.destroyed && i.target.gameObject.running) Call(i.target, i.method, null, false);
 			}
 			foreach (MonoBehaviour b in all)
@@ -215,17 +214,6 @@ namespace UnityEngine
 			Array a = Array.CreateInstance(t, list.Count);
 			for (int i = 0; i < list.Count; i++) a.SetValue(list[i], i);
 			return (Object[])a;
-		}
-
-		internal static Type FindType(string name)
-		{
-			Type t;
-			if (!types.TryGetValue(name, out t))
-			{
-				t = typeof(Engine).Assembly.GetType(name) ?? typeof(Engine).Assembly.GetType("UnityEngine." + name);
-				types[name] = t;
-			}
-			return t;
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)

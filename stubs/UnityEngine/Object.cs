@@ -30,14 +30,6 @@ namespace UnityEngine
 		public int GetInstanceID() { return GetHashCode(); }
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Cloner.Clone(original);
-			Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return o;
-		}
 		public static void Destroy(Object o) { Engine.Destroy(o, 0); }
 		public static void Destroy(Object o, float t) { Engine.Destroy(o, t); }
 		public static void DestroyObject(Object o) { Engine.Destroy(o, 0); }
@@ -113,7 +105,6 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string type) { return AddComponent(Engine.FindType(type)); }
 
 		public Component GetComponent(Type t)
 		{
@@ -122,7 +113,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { Type t = Engine.FindType(type); return t == null ? null : GetComponent(t); }
 		public Component[] GetComponents(Type t) { return Collect(t, false, false); }
 		public T[] GetComponents<T>() where T : Component { return (T[])Collect(typeof(T), false, false); }
 		public Component GetComponentInChildren(Type t)
@@ -157,16 +147,12 @@ namespace UnityEngine
 		public void SendMessage(string method, object value) { Engine.Send(this, method, value, true, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string method, SendMessageOptions o) { Engine.Send(this, method, null, false, o, false); }
 		public void SendMessage(string method, object value, SendMessageOptions o) { Engine.Send(this, method, value, true, o, false); }
-		public void BroadcastMessage(string method) { Engine.Send(this, method, null, false, SendMessageOptions.RequireReceiver, true); }
-		public void BroadcastMessage(string method, object value) { Engine.Send(this, method, value, true, SendMessageOptions.RequireReceiver, true); }
 		public void BroadcastMessage(string method, SendMessageOptions o) { Engine.Send(this, method, null, false, o, true); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions o) { Engine.Send(this, method, value, true, o, true); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
@@ -197,7 +183,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string t) { return gameObject.GetComponent(t); }
 		public Component[] GetComponents(Type t) { return gameObject.GetComponents(t); }
 		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type t) { return gameObject.GetComponentInChildren(t); }
@@ -210,17 +195,11 @@ namespace UnityEngine
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions o) { gameObject.SendMessage(method, o); }
-		public void SendMessage(string method, object value, SendMessageOptions o) { gameObject.SendMessage(method, value, o); }
-		public void BroadcastMessage(string method) { gameObject.BroadcastMessage(method); }
-		public void BroadcastMessage(string method, object value) { gameObject.BroadcastMessage(method, value); }
-		public void BroadcastMessage(string method, SendMessageOptions o) { gameObject.BroadcastMessage(method, o); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions o) { gameObject.BroadcastMessage(method, value, o); }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public AudioSource audio { get { return gameObject.audio; } }
-		public Animation animation { get { return gameObject.animation; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 		public GUIText guiText { get { return gameObject.guiText; } }
@@ -266,7 +245,6 @@ namespace UnityEngine
 		public int GetChildCount() { return children.Count; }
 		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
 		public Vector3 lossyScale { get { return parent_transform == null ? localScale : Vector3.Scale(parent_transform.lossyScale, localScale); } }
 		public Vector3 position
@@ -281,19 +259,9 @@ namespace UnityEngine
 			Vector3 s = lossyScale, d = p - position;
 			return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 		}
-		public Vector3 eulerAngles
-		{
-			get { return parent_transform == null ? localEulerAngles : parent_transform.eulerAngles + localEulerAngles; }
-			set { localEulerAngles = parent_transform == null ? value : value - parent_transform.eulerAngles; }
-		}
-		public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-		public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
 		public void Rotate(Vector3 e) { localEulerAngles = localEulerAngles + e; }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 e, Space s) { Rotate(e); }
-		public void Translate(Vector3 d) { position = position + d; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 d, Space s) { Translate(d); }
 
 		public Transform Find(string path)
 		{
@@ -309,7 +277,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform p) { return this == p || (parent_transform != null && parent_transform.IsChildOf(p)); }
 	}
 
 	public class Behaviour : Component
@@ -337,7 +304,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine(this, routine, null);
+			Coroutine c = new Coroutine(routine);
 			coroutines.Add(c);
 			c.Step();
 			return c;
@@ -347,30 +314,13 @@ namespace UnityEngine
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), method);
 			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
-			Coroutine c = new Coroutine(this, e, method);
+			Coroutine c = new Coroutine(e);
 			coroutines.Add(c);
 			c.Step();
 			return c;
 		}
-		public void StopCoroutine(string method)
-		{
-			foreach (Coroutine c in coroutines.ToArray())
-				if (c.method == method) c.done = true;
-		}
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.ToArray())
-				if (c.Runs(routine)) c.done = true;
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
 
-		public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Invocation(this, method, Time.time + time, -1)); }
-		public void InvokeRepeating(string method, float time, float rate) { Engine.invokes.Add(new Engine.Invocation(this, method, Time.time + time, rate)); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
-		public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.target == this && i.method == method); }
-		public bool IsInvoking(string method) { return Engine.invokes.Exists(i => i.target == this && i.method == method); }
-		public bool IsInvoking() { return Engine.invokes.Exists(i => i.target == this); }
+		public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Invocation(this, method, Time.time + time)); }
 	}
 
 	public class YieldInstruction { }
@@ -385,20 +335,15 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly MonoBehaviour owner;
-		internal readonly string method;
 		internal bool done;
 		internal int stepped_frame = -1;
 		float wait_until;
 		Coroutine wait_for;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator e, string method)
+		internal Coroutine(IEnumerator e)
 		{
-			this.owner = owner;
-			this.method = method;
 			if (e != null) stack.Push(e); else done = true;
 		}
-		internal bool Runs(IEnumerator e) { return stack.Contains(e); }
 
 		internal void Step()
 		{

@@ -13,7 +13,6 @@ namespace UnityEngine
 	public enum HideFlags { None, HideInHierarchy, HideInInspector, DontSave, NotEditable, HideAndDontSave }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum SystemLanguage { English }
-	public enum RuntimePlatform { Android, IPhonePlayer, OSXEditor, WindowsEditor }
 	public enum KeyCode { None, Escape = 27, Menu = 319 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
@@ -39,41 +38,33 @@ namespace UnityEngine
 		public float deltaTime;
 	}
 
-	/// <summary>The host feeds touches, the mouse and keys through Feed*; they last one frame.</summary>
+	/// <summary>The host feeds touches and keys through Feed*; they last one frame. The mouse is never pressed.</summary>
 	public static class Input
 	{
 		static Touch[] next_touches = new Touch[0], frame_touches = new Touch[0];
-		static Vector3 next_mouse, frame_mouse;
 		static readonly HashSet<KeyCode> next_keys = new HashSet<KeyCode>(), frame_keys = new HashSet<KeyCode>();
-		static int next_buttons, frame_buttons, last_buttons;
 
 		public static void FeedTouches(params Touch[] touches) { next_touches = touches; }
-		public static void FeedMouse(Vector3 position, bool down) { next_mouse = position; next_buttons = down ? 1 : 0; }
 		public static void FeedKeyUp(KeyCode key) { next_keys.Add(key); }
 
 		internal static void BeginFrame()
 		{
 			frame_touches = next_touches;
 			next_touches = new Touch[0];
-			frame_mouse = next_mouse;
-			last_buttons = frame_buttons;
-			frame_buttons = next_buttons;
 			frame_keys.Clear();
 			frame_keys.UnionWith(next_keys);
 			next_keys.Clear();
 		}
-		internal static void Reset() { next_touches = frame_touches = new Touch[0]; next_buttons = frame_buttons = last_buttons = 0; next_keys.Clear(); frame_keys.Clear(); }
+		internal static void Reset() { next_touches = frame_touches = new Touch[0]; next_keys.Clear(); frame_keys.Clear(); }
 
 		public static int touchCount { get { return frame_touches.Length; } }
 		public static Touch GetTouch(int i) { return frame_touches[i]; }
 		public static Touch[] touches { get { return (Touch[])frame_touches.Clone(); } }
-		public static Vector3 mousePosition { get { return frame_mouse; } }
-		public static bool GetMouseButton(int b) { return b == 0 && frame_buttons == 1; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && frame_buttons == 1 && last_buttons == 0; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && frame_buttons == 0 && last_buttons == 1; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static bool GetMouseButton(int b) { return false; }
+		public static bool GetMouseButtonDown(int b) { return false; }
+		public static bool GetMouseButtonUp(int b) { return false; }
 		public static bool GetKeyUp(KeyCode k) { return frame_keys.Contains(k); }
-		public static bool GetKeyDown(KeyCode k) { return false; }
-		public static bool GetKey(KeyCode k) { return false; }
 		public static float GetAxis(string axis) { return 0; }
 		public static bool multiTouchEnabled = true;
 	}
@@ -108,11 +99,7 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 		public static bool isLoadingLevel { get { return false; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static void LoadLevel(int level) { Engine.RequestLevel(level); }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
 	public static class Screen
@@ -179,8 +166,6 @@ namespace UnityEngine
 		public static string GetString(string k, string d) { object v; return All().TryGetValue(k, out v) && v is string ? (string)v : d; }
 		public static bool HasKey(string k) { return All().ContainsKey(k); }
 		public static void DeleteKey(string k) { if (All().Remove(k)) Write(); }
-		public static void DeleteAll() { All().Clear(); Write(); }
-		public static void Save() { }
 	}
 
 	public static class Resources
@@ -221,10 +206,7 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static int depth;
-		public static void DrawTexture(Rect r, Texture t) { }
 		public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect coords) { }
-		public static bool Button(Rect r, string text) { return false; }
-		public static void Label(Rect r, string text) { }
 	}
 
 	public class AndroidJavaObject : IDisposable
