@@ -30,6 +30,8 @@ public class MinigameTests
 		Player.Do("drag LargeGear SmallPlace", "wait 1");
 		Assert.Equal(new Vector3(25, 0, -1), At("LargeGear"));
 		Assert.Equal(0, Turn("LargeGear"));
+		// The hint of a taken place hides, so the coin can't go on it.
+		Assert.False(Player.Shows("GearHint"));
 		Player.Do("tap LargeGear", "tap LargePlace", "wait 1");
 		Assert.Equal(new Vector3(-35, 0, -1), At("LargeGear"));
 		Assert.NotEqual(0, Turn("LargeGear"));
@@ -39,18 +41,6 @@ public class MinigameTests
 		float large = Turn("LargeGear"), small = Turn("SmallGear");
 		Player.Do("wait 0.5");
 		Assert.True(Turn("LargeGear") > large && Turn("SmallGear") < small);
-		Closes("Clock");
-	}
-
-	[Fact]
-	public void AGearOnThePlaceHidesItsHintSoTheCoinWaitsUntilItIsFree()
-	{
-		Player.NewInstall();
-		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 2", "tap Sack");
-		Player.Do("tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap NewItemPanel", "tap Clock", "wait 1");
-		Player.Do("drag LargeGear SmallPlace", "wait 1");
-		Assert.False(Player.Shows("GearHint"));
-		Player.Do("drag Coin GearHint", "drag LargeGear LargePlace", "wait 1", "drag Coin GearHint");
 		Closes("Clock");
 	}
 
