@@ -47,10 +47,8 @@ public static partial class Scenes
 	/// <summary>Takes the hotspot away once its story flag is set (at once on a later visit).</summary>
 	static void Gone(GameObject location, GameObject hotspot, int flag)
 	{
-		EventChain chain = Add<EventChain>(Obj(hotspot.name + "Gone", location));
-		chain.condition = new EventCondition();
+		EventChain chain = Chain(hotspot.name + "Gone", location);
 		chain.condition.complete_condition_static_triggers.Add(flag);
-		chain.action = new EventAction();
 		chain.action.complete_action_list_disabled.Add(hotspot);
 	}
 

@@ -108,9 +108,7 @@ public static partial class Scenes
 		take.custom_event_function = message;
 		take.complete_action_list_disabled.Add(go);
 		take.game_static = flag;
-		EventChain gone = Chain(name + "Taken", location);
-		gone.condition.complete_condition_static_triggers.Add(flag);
-		gone.action.complete_action_list_disabled.Add(go);
+		Gone(location, go, flag);
 		return tap;
 	}
 
