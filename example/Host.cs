@@ -91,7 +91,7 @@ public static class Host
 		GameObject go = Find(name);
 		if (go == null) { Console.WriteLine("nothing called " + name + " is on the screen"); return null; }
 		Collider c = go.collider;
-		Vector3 world = c != null ? c.bounds.center : go.transform.position;
+		Vector3 world = c != null && c.enabled ? c.bounds.center : go.transform.position;
 		Camera cam = null;
 		foreach (Camera k in Camera.allCameras)
 			if (k.Sees(go.layer)) cam = k;

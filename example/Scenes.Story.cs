@@ -10,9 +10,9 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// The gate's story flags: tapped, and open (kept for later visits); the goal it completes.
-	public const int GATE_PUSHED = 20, GATE_OPEN = 21, GOAL_GATE = 2;
+	public const int GATE_PUSHED = 42, GATE_OPEN = 43, GOAL_GATE = 2;
 	// The flags of the things picked up, so they stay gone.
-	public const int PURSE_TAKEN = 22, CACHE_TAKEN = 23, POSTER_TAKEN = 24, STUMP_TAKEN = 25;
+	public const int PURSE_TAKEN = 44, CACHE_TAKEN = 45, POSTER_TAKEN = 46, STUMP_TAKEN = 47;
 
 	static partial void StoryHotspots(GameObject location, int level)
 	{

@@ -85,6 +85,15 @@ public class ArcheryTests
 	}
 
 	[Fact]
+	public void LeavingALaterContestLeavesTheVillagesStoryAlone()
+	{
+		EnterField("Contest5");
+		Player.Do("tap Leave", "tap DialogYes", "wait 1", "tap Purse");
+		Assert.True(GameStatics.IsActive(22));
+		Assert.Equal(20, Gold.GetGold());
+	}
+
+	[Fact]
 	public void RestartAsksAndStartsTheRoundAgainFromZero()
 	{
 		EnterField("Contest1");

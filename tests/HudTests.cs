@@ -25,6 +25,8 @@ public class HudTests
 		Player.Do("tap Chest");
 		Assert.True(Player.Shows("2x Ropes"));
 		Assert.False(Host.Find("Rope").collider.enabled);
+		Player.Do("tap Mine");
+		Assert.True(Player.Shows("2x Ropes"));
 		Player.Do("tap NewItemPanel");
 		Assert.True(Player.Shows("Key"));
 		Player.Do("tap NewItemPanel");
