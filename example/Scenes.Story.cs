@@ -102,7 +102,6 @@ public static partial class Scenes
 	{
 		GameObject go = Box(name, location, x, y, 60, 60);
 		TapInteraction tap = Add<TapInteraction>(go);
-		tap.has_sparkle = false;
 		EventAction take = StoryAction(tap);
 		take.custom_event_script = location;
 		take.custom_event_function = message;

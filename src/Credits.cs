@@ -46,8 +46,9 @@ public class Credits : MonoBehaviour
 	public void CreateCreditsTexts()
 	{
 		// Each entry's header picks the prefab; entries with any other header are skipped but
-		// still use up their index.
-		List<TextLine> elements = GameTexts.GetFullTextList( GameTexts.GameTextType.GameTextType_Menu );
+		// still use up their index. The clones of an earlier show stay under texts and show again
+		// with it, so a later call makes none.
+		List<TextLine> elements = texts.transform.childCount > 0 ? new List<TextLine>() : GameTexts.GetFullTextList( GameTexts.GameTextType.GameTextType_Menu );
 		for( int j = 0; j < elements.Count; ++j )
 		{
 			string text = GameTexts.GetText( GameTexts.GameTextType.GameTextType_Menu, j, 40 );
@@ -57,8 +58,8 @@ public class Credits : MonoBehaviour
 				o.GetComponent< TextMesh >().text = text;
 				o.transform.parent = this.texts.transform;
 				float y = o.transform.parent.transform.localPosition.y;
-				// Offset accumulates across entries and is never reset here, so a later call keeps
-				// stacking below the earlier lines.
+				// Offset accumulates across entries and is never reset here, as the lines are made
+				// only once.
 				offset += offsetTitle;
 				o.transform.localPosition = new Vector3( 0,y + offset,0 );
 			}

@@ -50,8 +50,8 @@ public class TapInteraction : MonoBehaviour {
     {
         // Update starts this coroutine every frame. While one cycle is waiting, started_glint is
         // false and the new starts return at once. If AnimInteract.Create gives null, has_sparkle
-        // is set, which stops further attempts.
-        if (started_glint && !has_sparkle)
+        // is cleared, which stops further attempts.
+        if (started_glint && has_sparkle)
         {
             if (sparkles == null)
             {
@@ -60,7 +60,7 @@ public class TapInteraction : MonoBehaviour {
                     sparkles = AnimInteract.Create();
                     if (sparkles == null)
                     {
-                        has_sparkle = true;
+                        has_sparkle = false;
                     }
                     else
                     {

@@ -36,9 +36,12 @@ public class MenuTests
 		Player.Do("tap Credits");
 		foreach (TextLine line in GameTexts.GetFullTextList(GameTexts.GameTextType.GameTextType_Menu))
 			Assert.True(Player.Shows(line.text), line.text);
+		string shown = Host.Look();
 		Player.Do("tap CloseCredits");
 		Assert.False(Player.Shows("The art team"));
-		Player.Do("tap Credits", "wait 48");
+		Player.Do("tap Credits");
+		Assert.Equal(shown, Host.Look());
+		Player.Do("wait 48");
 		Assert.False(Player.Shows("CloseCredits"));
 		Assert.True(Player.Shows("Play"));
 	}
