@@ -41,9 +41,9 @@ public class GALDEVEXChartboost : MonoBehaviour
 	public static bool ShowInterstitial() 
 	{
 		AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.pelbetia.chartboost.Instance");
-		cls_UnityPlayer.CallStatic<bool>("showInterstitial");
+		bool result = cls_UnityPlayer.CallStatic<bool>("showInterstitial");
 
-		return false;
+		return result;
 	}
 
 	void Awake()

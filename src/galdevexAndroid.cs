@@ -110,7 +110,6 @@ public class galdevexAndroid : MonoBehaviour {
         Debug.Log("ShowInterstitial");
         
         
-        FuseAPI.CheckAdAvailable();
         needInterstiatialAfterAquisition = false;
         if ( adSpot == AdSposts.postMG_adSpot ) {
             if(galdevex_FuseBoxx.fuseConfigParams.Ad_Spot1 == 0)
@@ -124,7 +123,7 @@ public class galdevexAndroid : MonoBehaviour {
         }
         
         if ( adSpot == AdSposts.postHO_adSpot ) {
-            if(galdevex_FuseBoxx.fuseConfigParams.Ad_Spot1 == 0)
+            if(galdevex_FuseBoxx.fuseConfigParams.Ad_Spot2 == 0)
                 return;
             spot2Counter ++ ;
             if(spot2Counter < galdevex_FuseBoxx.fuseConfigParams.AdFrequency_AdSpot2)
@@ -168,12 +167,12 @@ public class galdevexAndroid : MonoBehaviour {
     
     public static void CallAndroidFunction(string name, string param) {
         try {
-			AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.obnenor.com.puppet/com.unity3d.player.UnityPlayerNativeActivity ");
+			AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			if ( cls_UnityPlayer == null ) {
                 Debug.Log ( "getting class com.unity3d.player.UnityPlayer returns null!!!!" );
                 return;
             }
-	        cls_UnityPlayer.CallStatic ( name );
+	        cls_UnityPlayer.CallStatic ( name, param );
 		} catch ( System.Exception e ) {
             Debug.Log ( "exception "+e.Message );
 		}

@@ -83,11 +83,12 @@ public class FuseConfigParameters
 	
 	private void gameConfigReceived()
 	{
-       int.TryParse(FuseAPI.GetGameConfigurationValue("Ad_StartOnScene"), out fuseConfigParams.Ad_StartOnScene);
-       int.TryParse(FuseAPI.GetGameConfigurationValue("Ad_Spot1"), out fuseConfigParams.Ad_Spot1);
-       int.TryParse(FuseAPI.GetGameConfigurationValue("Ad_Spot1"), out fuseConfigParams.Ad_Spot2);
-       int.TryParse(FuseAPI.GetGameConfigurationValue("AdFrequency_AdSpot1"), out fuseConfigParams.AdFrequency_AdSpot1);
-       int.TryParse(FuseAPI.GetGameConfigurationValue("AdFrequency_AdSpot2"), out fuseConfigParams.AdFrequency_AdSpot2);
+       int value;
+       if (int.TryParse(FuseAPI.GetGameConfigurationValue("Ad_StartOnScene"), out value)) fuseConfigParams.Ad_StartOnScene = value;
+       if (int.TryParse(FuseAPI.GetGameConfigurationValue("Ad_Spot1"), out value)) fuseConfigParams.Ad_Spot1 = value;
+       if (int.TryParse(FuseAPI.GetGameConfigurationValue("Ad_Spot2"), out value)) fuseConfigParams.Ad_Spot2 = value;
+       if (int.TryParse(FuseAPI.GetGameConfigurationValue("AdFrequency_AdSpot1"), out value)) fuseConfigParams.AdFrequency_AdSpot1 = value;
+       if (int.TryParse(FuseAPI.GetGameConfigurationValue("AdFrequency_AdSpot2"), out value)) fuseConfigParams.AdFrequency_AdSpot2 = value;
 
 	}
 	

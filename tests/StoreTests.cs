@@ -109,18 +109,18 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void ASolvedPuzzleAsksTheAdServiceTwiceAndNoAdShows()
+	public void ASolvedPuzzleAsksTheAdServiceOnceAndNoAdShows()
 	{
 		ToVillage();
 		string log = Log("tap Discs", "tap EastDisc", "wait 1", "tap MiddleDisc", "wait 3").Replace("\r", "");
-		// Once on every call, once more when the puzzle spot's count is reached (every puzzle).
-		Assert.Contains("ShowInterstitial\nad not available: 0 error:0\nad not available: 0 error:0\n", log);
+		// Asked when the puzzle spot's count is reached (every puzzle), and only then.
+		Assert.Contains("ShowInterstitial\nad not available: 0 error:0\n", log);
+		Assert.Equal(2, log.Split("ad not available").Length);
 	}
 
-	[Fact]
-	public void AFinishedHiddenObjectSceneAsksOnlyOnceTillItsSpotCountIsReached()
+	/// <summary>From the village, enters the market's hidden-object scene, finds all and gives what was logged.</summary>
+	static string FinishMarket()
 	{
-		ToVillage();
 		Player.Do("tap Market", "wait 3");
 		string log = "";
 		// Only the names on the list can be found, so the player goes round the stall until it is done.
@@ -130,7 +130,22 @@ public class StoreTests
 				GameObject go = Host.Find(item);
 				if (go != null && go.collider != null && go.collider.enabled) log += Log("tap " + item, "wait 2");
 			}
-		Assert.Contains("ShowInterstitial\nad not available: 0 error:0\n", log.Replace("\r", ""));
+		return log.Replace("\r", "");
+	}
+
+	[Fact]
+	public void AFinishedHiddenObjectSceneAsksNothingTillItsSpotCountIsReached()
+	{
+		ToVillage();
+		string log = FinishMarket();
+		Assert.Contains("ShowInterstitial\n", log);
+		Assert.DoesNotContain("ad not available", log);
+		// A new install whose ad server turns the puzzle spot off and asks at the hidden-object spot after every scene.
+		ToVillage();
+		galdevex_FuseBoxx.fuseConfigParams.Ad_Spot1 = 0;
+		galdevex_FuseBoxx.fuseConfigParams.AdFrequency_AdSpot2 = 1;
+		log = FinishMarket();
+		Assert.Contains("ShowInterstitial\nad not available: 0 error:0\n", log);
 		Assert.Equal(2, log.Split("ad not available").Length);
 	}
 }
