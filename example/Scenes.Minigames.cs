@@ -157,11 +157,12 @@ public static partial class Scenes
 	}
 
 	// Sliding blocks: the bolt slides right to its end once the bar, which blocks its way, is
-	// slid up to its own end.
+	// slid up to its own end. Its camera looks a little above the window's middle.
 	static void SlidingWindow(GameObject location)
 	{
 		PuzzleDragMinigame mg = MgWindow<PuzzleDragMinigame>(location, "Sliding");
 		GameObject win = mg.gameObject;
+		mg.zoom_camera_pos = new Vector3(0, 10, -600);
 		mg.skip_action = new EventAction();
 		Art("RightEnd", win, 95, 0, 2, 2, 5);
 		Art("TopEnd", win, 0, 65, 2, 2, 5);

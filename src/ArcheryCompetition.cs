@@ -127,8 +127,8 @@ public class ArcheryCompetition : MonoBehaviour
 		leave_archery.active = false;
 		restart_archery.active = false;
 
-		// shoot_arrows is not reset here, so the arrow counter and slot index carry over from the
-		// previous round.
+		// The arrow counter and slot index start again from the first arrow.
+		shoot_arrows = 0;
 		bullseye_count = 0;
 		gold_win = 0;
 	}

@@ -30,6 +30,7 @@ public class CompassMinigame : Minigame
 		}
 
 		c_ring = null;
+		CheckFinish();
 	}
 
 	/// <summary>
@@ -72,9 +73,9 @@ public class CompassMinigame : Minigame
 		}
 
 		dest = MathUtils.CorrectAngle( dest );
-		// Averages within 3 degrees below 360 are snapped to exactly 0 so the needle can reach the
-		// finish test.
-		if ( Mathf.Abs( dest ) < 0.1f || Mathf.Abs( 360 - dest ) < 3 )
+		// Averages within 3 degrees of 0, on either side, are snapped to exactly 0 so the needle can
+		// reach the finish test.
+		if ( Mathf.Abs( dest ) < 3 || Mathf.Abs( 360 - dest ) < 3 )
 		{
 			dest = 0;
 		}
@@ -182,7 +183,7 @@ public class CompassMinigame : Minigame
 			}
 
 			dest = MathUtils.CorrectAngle( dest );
-			if ( Mathf.Abs( dest ) < 0.1f || Mathf.Abs( 360 - dest ) < 3 )
+			if ( Mathf.Abs( dest ) < 3 || Mathf.Abs( 360 - dest ) < 3 )
 			{
 				dest = 0;
 			}

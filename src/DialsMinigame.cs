@@ -22,9 +22,9 @@ public class DialsMinigame : Minigame
 
 		foreach ( Dial dial in dials )
 		{
-			// Compares raw local Euler z, so each target_angle must be given in the 0..360 range
-			// Unity reports, within 1 degree.
-			if ( Mathf.Abs( dial.transform.localEulerAngles.z - dial.target_angle ) > 1.0f )
+			// Compares local Euler z with target_angle the short way round, within 1 degree, so a
+			// dial at 0 that Unity reports just under 360 still matches a target of 0.
+			if ( Mathf.Abs( MathUtils.CorrectAngle( dial.transform.localEulerAngles.z - dial.target_angle + 180 ) - 180 ) > 1.0f )
 			{
 				finish = false;
 				break;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class KeysMinigame : Minigame {
 
-	private int correct_key;
+	private int correct_key = -1;
 
 	public GameObject tap_to_rotate;
 	public GameObject insert_ready;
@@ -21,7 +21,7 @@ public class KeysMinigame : Minigame {
 	// volatile fields
 	private FlipKey[] keys = new FlipKey[0];
 	private FlipKey c_key = null;
-	private bool flip = true;
+	private bool flip = false;
 	private bool moving = false;
 	private bool playing_anim = false;
 	// move fields

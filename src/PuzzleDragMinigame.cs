@@ -44,7 +44,7 @@ public class PuzzleDragMinigame : Minigame {
 			Camera c = t.GetComponent<Camera>();
 			if(c != null){
 				c.orthographicSize = 70;
-				c.transform.localPosition = new Vector3(10,c.transform.localPosition.x,c.transform.localPosition.z);
+				c.transform.localPosition = new Vector3(10,c.transform.localPosition.y,c.transform.localPosition.z);
 			}
 		}
 	}

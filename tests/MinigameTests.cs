@@ -82,6 +82,7 @@ public class MinigameTests
 	public void BlocksStopAtEachOtherAndSnapHome()
 	{
 		Open("Sliding");
+		Assert.Equal(10, At("ZoomCamera").y);
 		Player.Do("drag Bolt RightEnd", "wait 1");
 		Assert.InRange(At("Bolt").x, -60, -30);
 		Assert.False(Player.Shows("BoltHome"));

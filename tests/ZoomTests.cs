@@ -62,12 +62,14 @@ public class ZoomTests
 	public void AWrongKeyJamsAndReturnsTheRightKeyFlippedOpens()
 	{
 		EnterVillage();
-		Player.Do("tap KeyLock", "drag Key2 Hole");
-		Assert.True(Player.Shows("Key2Jams"));
-		Player.Do("wait 1", "tap Key1", "tap Key1");
-		Assert.True(Player.Shows("Key1Flipped"));
-		Player.Do("drag Key1 Hole");
-		Assert.True(Player.Shows("Key1Turns"));
+		// This draw makes the second key, flipped, the right one.
+		UnityEngine.Random.seed = 4;
+		Player.Do("tap KeyLock", "drag Key1 Hole");
+		Assert.True(Player.Shows("Key1Jams"));
+		Player.Do("wait 1", "tap Key2", "tap Key2");
+		Assert.True(Player.Shows("Key2Flipped"));
+		Player.Do("drag Key2 Hole");
+		Assert.True(Player.Shows("Key2Turns"));
 		Player.Do("wait 3");
 		AssertDone("KeyLock");
 	}
@@ -161,7 +163,10 @@ public class ZoomTests
 	public void TurningTheRingsBringsTheNeedleNorthAndSolvesTheCompass()
 	{
 		EnterVillage();
-		Player.Do("tap Compass");
+		// This draw starts the rings less than half a turn apart; the needle turns to their mean.
+		UnityEngine.Random.seed = 1;
+		Player.Do("tap Compass", "wait 1");
+		Assert.Equal((Host.Find("InnerRing").transform.localEulerAngles.z + Host.Find("OuterRing").transform.localEulerAngles.z) / 2, Host.Find("Needle").transform.localEulerAngles.z, 1);
 		Player.Do(TurnRing("InnerRing", 90));
 		Player.Do(TurnRing("OuterRing", 0), "wait 1");
 		Assert.Equal(45, Host.Find("Needle").transform.localEulerAngles.z, 1);
