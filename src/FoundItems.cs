@@ -11,15 +11,15 @@ public class FoundItems : MonoBehaviour
 	{
 		t = GetComponent<TextMesh>();
 		
-		// Text reads "<found> <count> <of> <max>"; each message is fetched with 30 as the third
-		// argument.
-		t.text = GameTexts.GetText(msg_found.list_idx, msg_found.msg_idx, 30) + " " + HiddenObject.hidden_object.FoundItems() + " " + GameTexts.GetText(msg_of.list_idx, msg_of.msg_idx, 30) + " " + HiddenObject.hidden_object.MaxItems();
+		// Text reads "<found> <count> <of> <max>"; each message is fetched with its own
+		// text_length.
+		t.text = GameTexts.GetText(msg_found.list_idx, msg_found.msg_idx, msg_found.text_length) + " " + HiddenObject.hidden_object.FoundItems() + " " + GameTexts.GetText(msg_of.list_idx, msg_of.msg_idx, msg_of.text_length) + " " + HiddenObject.hidden_object.MaxItems();
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
 		// Rebuilt every frame so the count follows items as they are found.
-		t.text = GameTexts.GetText(msg_found.list_idx, msg_found.msg_idx, 30) + " " + HiddenObject.hidden_object.FoundItems() + " " + GameTexts.GetText(msg_of.list_idx, msg_of.msg_idx, 30) + " " + HiddenObject.hidden_object.MaxItems();
+		t.text = GameTexts.GetText(msg_found.list_idx, msg_found.msg_idx, msg_found.text_length) + " " + HiddenObject.hidden_object.FoundItems() + " " + GameTexts.GetText(msg_of.list_idx, msg_of.msg_idx, msg_of.text_length) + " " + HiddenObject.hidden_object.MaxItems();
 	}
 }

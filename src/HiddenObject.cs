@@ -331,7 +331,8 @@ public class HiddenObject : MonoBehaviour
 						Destroy(new_item.GetComponent<ItemHiddenObject>());
 						// A found group is still in the list when it was the only one in its
 						// stack, so the whole stack is removed here. temp_pos_list records its
-						// slot for CreateStackNames.
+						// slot for CreateStackNames. When a group under it came up instead, the
+						// stack list is rebuilt too, since DestroyName removes every label.
 						if (current_items[i].items[0].found)
 						{
 							temp_pos_list = i;
@@ -339,6 +340,8 @@ public class HiddenObject : MonoBehaviour
 							current_items.Remove(current_items[i]);
 							StartCoroutine("CreateStackNamesRout");
 						}
+						else if (!visible && list_type == 0)
+							StartCoroutine("CreateStackNamesRout");
 						return;
 					}
 				}
@@ -1333,13 +1336,13 @@ public class HiddenObject : MonoBehaviour
 	public static void DeleteKeys(string profile, int level, int count, int play_count)
 	{
         string str = profile + level + "HO" + count;
-        if (IOUtils.Exists(str + "UsedHints" + count))
+        if (IOUtils.Exists(str + "UsedHints" + play_count))
         {
-            IOUtils.Delete(str + "UsedHints" + count);
+            IOUtils.Delete(str + "UsedHints" + play_count);
         }
-		if(IOUtils.Exists(str + "MaxItems" + count))
+		if(IOUtils.Exists(str + "MaxItems" + play_count))
 		{
-			IOUtils.Delete(str + "MaxItems" + count);
+			IOUtils.Delete(str + "MaxItems" + play_count);
 		}
         if (IOUtils.Exists(str + "FoundItems" + play_count))
         {

@@ -81,6 +81,17 @@ public class HiddenObjectTests
 	}
 
 	[Fact]
+	public void AGroupDealtUnderAnotherIsListedOnceTheOneAboveIsFound()
+	{
+		Player.NewInstall();
+		HiddenObject.stack_size = 4; // four list slots for the five groups: the fifth goes under the first
+		Player.Do("wait 4", "type Robin", "tap Done", "tap Play", "wait 1", "tap Market", "wait 1");
+		Assert.Equal(4, List().Count);
+		FindListed(7);
+		Assert.True(Player.Shows("HOCompleted(Clone)"));
+	}
+
+	[Fact]
 	public void TheCollectedJarGivesAHintCountsDownAndRefills()
 	{
 		OpenMarket();
