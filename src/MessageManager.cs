@@ -71,17 +71,15 @@ public class MessageManager : MonoBehaviour
 		{
 			current = messages[ messages.Count - 1 ].GetComponentInChildren< TextMesh >().text;
 		}
-		// The same text as the newest hint is not shown again, so repeated clicks do not stack
-		// duplicates.
-		if( msg == current )
+		// The same text as the newest hint (its wrapped lines joined again) is not shown again, so
+		// repeated clicks do not stack duplicates.
+		if( msg == current.Replace( "\n", " " ) )
 		{
 			return;
 		}
 
 		GameObject texts = (GameObject)Instantiate( res[ color ] );
 		texts.transform.localScale = new Vector3(Area.resolution_coeff,Area.resolution_coeff, 1 );
-		// BASE_POS takes the prefab's y and is what RemoveMessage restacks to.
-		BASE_POS = texts.transform.localPosition.y;
 
 		Message message = texts.GetComponent< Message >();
 		// The full text was used only for the duplicate check; the shown text is cut to the
@@ -115,6 +113,8 @@ public class MessageManager : MonoBehaviour
 		}
 
 		texts.transform.position = mouse;
+		// BASE_POS takes the new hint's y at the pointer and is what RemoveMessage restacks to.
+		BASE_POS = texts.transform.localPosition.y;
 		texts.GetComponentInChildren< TextMesh >().text = msg;
 
 		messages.Add( texts );

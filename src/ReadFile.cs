@@ -276,12 +276,13 @@ public class ReadFile : MonoBehaviour
                 string temp = st.Substring(0, i);
                 ls.Insert( start++, temp );
                 string temp_rest = st.Substring(i+1);
-                // If the rest cannot be split, the loop tries an earlier space, but the pieces
-                // already inserted stay in the list.
+                // If the rest cannot be split, this piece is taken out again and the loop tries
+                // an earlier space, so a failed split leaves the list as it was.
                 if(addnewline(ls, temp_rest, len, start))
                 {
                     return true;
                 }
+                ls.RemoveAt( --start );
             }
         }        
         //excute if (space not exist)
