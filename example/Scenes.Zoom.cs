@@ -261,9 +261,12 @@ public static partial class Scenes
 	}
 
 	// Three lock buttons; each switches itself and the ones beside it. All down opens the safe.
+	// Its camera has a size of its own, wider than the others'.
 	static void SafeWindow(GameObject location)
 	{
 		SafeMinigame safe = Window<SafeMinigame>(location, "Safe");
+		safe.zoom_camera_custom_size = true;
+		safe.zoom_camera_size = 100;
 		SafeLockButton[] locks = new SafeLockButton[3];
 		for (int i = 0; i < 3; i++)
 		{

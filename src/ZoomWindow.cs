@@ -247,11 +247,9 @@ public class ZoomWindow : MonoBehaviour {
     viewHeight = (1.0f - buttonHeight) / 2.0f + buttonDY;
     if (zoom_camera_custom_size) {
       zoom_cam.orthographicSize = zoom_camera_size;
-    } else {
-      // The ratio is only refreshed when no custom size is set; otherwise the value left from an
-      // earlier Show is used, and zero on the first one.
-      ratio = zoom_cam.aspect;
     }
+    // The ratio is refreshed on every Show, with a custom size or without.
+    ratio = zoom_cam.aspect;
     
     // The view rect is fitted around a 1.6 aspect; each 0.1 below it narrows the left margin by
     // 0.025 and widens the view by 0.05, e.g. an aspect of 1.5 gives a margin of 0.135 and a width
@@ -271,9 +269,10 @@ public class ZoomWindow : MonoBehaviour {
       buttonWidth = 0.68f - 0.04f * d;
     }
     
-    // This runs after the custom-size branch, so the size set from zoom_camera_size never survives
-    // to rendering.
-    zoom_cam.orthographicSize = 70;
+    // The default size applies only when no custom size was set above.
+    if (!zoom_camera_custom_size) {
+      zoom_cam.orthographicSize = 70;
+    }
     
     // Format: Horizontal, Vertical, Width, Height
     zoom_cam.rect = new Rect(viewWidth, viewHeight, buttonWidth, buttonHeight);
@@ -387,6 +386,8 @@ public class ZoomWindow : MonoBehaviour {
     }
     
     closing = false;
+    // Completion is checked anew on each Show, so a window reopened for a replay is played again.
+    completed = false;
     
     zoom_window = this;
     CustomShow();
@@ -488,15 +489,17 @@ public class ZoomWindow : MonoBehaviour {
     // The HUD and main pinch are restored before the collider stack, matching the reverse of the
     // order Show set them up in.
     CollidersUtils.StackCollidersEnable();
-    // Show made one StackCollidersDisable call, but Update's auto-close path makes a second one,
-    // so both enables are needed to undo the auto-close path.
-    CollidersUtils.StackCollidersEnable();
+    // Show made one StackCollidersDisable call, and Update's auto-close path (closing set) makes a
+    // second one, so only that path needs a second enable.
+    if (closing) {
+      CollidersUtils.StackCollidersEnable();
+    }
     
     CollidersUtils.StoreStack();
     
     if (completed) {
       // The tap trigger is switched off after a solved puzzle unless replay is allowed;
-      // action.Action runs on every Close after completion.
+      // action.Action runs on every Close that completes the window.
       if (interaction_trigger != null && !allow_replay) {
         interaction_trigger.gameObject.active = false;
       }
@@ -507,8 +510,8 @@ public class ZoomWindow : MonoBehaviour {
   }
 
   /// <summary>
-  /// Completion sticks once reached: completed is never reset, so later checks skip both the custom
-  /// and the condition tests.
+  /// Completion sticks once reached until the next Show resets it, so later checks skip both the
+  /// custom and the condition tests.
   /// </summary>
   private bool Completed() {
     if (completed) {

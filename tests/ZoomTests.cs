@@ -122,7 +122,12 @@ public class ZoomTests
 	public void ASafeButtonSwitchesItsNeighboursAndAllDownOpensTheSafe()
 	{
 		EnterVillage();
-		Player.Do("tap Safe", "tap Lock1");
+		Player.Do("tap Safe");
+		// The window's own camera size holds, in a view that lies on the screen.
+		Camera cam = Host.Find("ZoomCamera").camera;
+		Assert.Equal(100, cam.orthographicSize);
+		Assert.True(cam.rect.x >= 0 && cam.rect.xMax <= 1);
+		Player.Do("tap Lock1");
 		Assert.True(Player.Shows("Lock1Down") && Player.Shows("Lock2Down") && Player.Shows("Lock3Up"));
 		Player.Do("tap Lock1", "tap Lock2", "wait 3");
 		AssertDone("Safe");
