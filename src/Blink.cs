@@ -45,4 +45,12 @@ public class Blink : MonoBehaviour
 			StartCoroutine(StartBlink());
 		}
 	}
+
+	// Deactivating stops the coroutine mid-blink, so the renderer is shown again and the next
+	// activation starts a new blink.
+	void OnDisable()
+	{
+		play = false;
+		renderer.enabled = true;
+	}
 }

@@ -7,6 +7,8 @@ public class Dialogue : MonoBehaviour
 	public ConversationButton[] buttons = new ConversationButton[0];
 
 	private Conversation c_conversation = null;
+	// Each button's collider height for one line, kept from its first layout.
+	private float[] line_heights = null;
 	
 	public void SetName(GameMessage msg)
 	{
@@ -66,9 +68,11 @@ public class Dialogue : MonoBehaviour
 			}
 			BoxCollider bc = buttons[i].GetComponent<BoxCollider>();
 			Vector3 size = bc.size;
-			// The scale is applied to the collider's current size, so reusing a button compounds
-			// earlier growth.
-			size.y *= line_count;
+			// The scale is applied to the button's one-line height, so reusing a button does not
+			// compound earlier growth.
+			if (line_heights == null) line_heights = new float[buttons.Length];
+			if (line_heights[i] == 0) line_heights[i] = size.y;
+			size.y = line_heights[i] * line_count;
 			bc.size = size;
 		}
 		

@@ -390,8 +390,8 @@ public class Hud : MonoBehaviour
         {
             return false;
         }
-        GameObject obj = _InventoryParrent.transform.FindChild(it.name).gameObject;
-        return hud_items.Contains(obj);
+        Transform obj = _InventoryParrent.transform.FindChild(it.name);
+        return obj != null && hud_items.Contains(obj.gameObject);
     }
 
     /// <summary>
@@ -959,13 +959,13 @@ public class Hud : MonoBehaviour
             page_dot2.active = true;
             page_dot3.active = false;
         }
-        else if (hud_items.Count > 13)
+        else if (hud_items.Count >= 13)
         {
             page_dot1.active = true;
             page_dot2.active = true;
             page_dot3.active = true;
         }
-        else if (hud_items.Count < 6)
+        else if (hud_items.Count <= 6)
         {
             page_dot1.active = false;
             page_dot2.active = true;

@@ -50,7 +50,9 @@ public class JarHint : HintButton
 		
 		gameObject.SetActiveRecursively(has_jar);
 		// Animation index is count minus one, so 3 hints play animation 2.
-		if (has_jar) jar_hint.number_anim.PlayAnim(hint_count - 1);
+		// With no hints stored the button is not interactable until a hint comes back.
+		if (has_jar && hint_count > 0) jar_hint.number_anim.PlayAnim(hint_count - 1);
+		interactable = (hint_count > 0);
 	}
 
 	private void Start()
@@ -133,9 +135,10 @@ public class JarHint : HintButton
 	{
 		if (number_anim != null)
 		{
-			number_anim.gameObject.active = true;
+			// The number stays hidden while there are no hints, as after the last one is used.
+			number_anim.gameObject.active = (hint_count > 0);
 			number_anim.renderer.enabled = true;
-			if (number_anim.animations.Length > hint_count - 1)
+			if (hint_count > 0 && number_anim.animations.Length > hint_count - 1)
 			{
 				number_anim.PlayAnim(hint_count - 1);
 			}

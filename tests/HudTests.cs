@@ -89,6 +89,22 @@ public class HudTests
 	}
 
 	[Fact]
+	public void AJarSavedEmptyShowsNoNumberAndGivesNoHintUntilOneComesBack()
+	{
+		EnterVillage();
+		Player.Do("tap Jar", "wait 7", "tap Market", "wait 1");
+		for (int i = 0; i < 3; i++) Player.Do("tap JarHint", "wait 2");
+		Player.Do("tap CloseButton", "quit");
+		Player.Restart();
+		Player.Do("wait 4", "tap Play", "wait 2");
+		Assert.False(Player.Shows("HintCount"));
+		Player.Do("tap JarHint");
+		Assert.False(Player.Shows("Hint"));
+		Player.Do("wait 30", "tap JarHint");
+		Assert.True(Player.Shows("Hint"));
+	}
+
+	[Fact]
 	public void TheFurnaceTakesAllTheOreAndTheMapOneCountryAPiece()
 	{
 		EnterVillage();

@@ -74,10 +74,12 @@ public class TalkTests
 		EnterVillage();
 		Player.Do("tap Stranger");
 		Assert.True(Player.Shows("Stranger") && Player.Shows("Hello, traveller.") && Player.Shows("Tell me more."));
-		Player.Do("tap Goodbye.");
+		Player.Do("tap Option2");
 		Assert.False(Player.Shows("Dialogue(Clone)"));
 		Player.Do("tap Stranger", "tap Tell me more.");
 		Assert.True(Player.Shows(GameTexts.GetText(3, 5)));
+		// The two-line farewell, shown again by the next conversation, keeps twice a line's height.
+		Assert.Equal(2 * Host.Find("Option1").collider.bounds.size.y, Host.Find("Option2").collider.bounds.size.y);
 		Player.Do("tap Thank you for your help.", "wait 0.1");
 		Assert.False(Player.Shows("Dialogue(Clone)") || Player.Shows("Stranger"));
 		Assert.True(Player.Shows("NewMerryMan(Clone)"));
