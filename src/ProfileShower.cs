@@ -21,30 +21,30 @@ public class ProfileShower : MonoBehaviour
 		// Old rows are found by a name containing "ProfileShower". Destruction happens at end of
 		// frame, so the child indices stay valid during this loop.
 		for (int i=0; i<transform.GetChildCount(); i++) {
-			Transform ttt = transform.GetChild (i);
-			if (ttt.name.Contains ("ProfileShower")) {
-				UnityEngine.Object.DestroyObject (ttt.gameObject);
+			Transform child = transform.GetChild (i);
+			if (child.name.Contains ("ProfileShower")) {
+				UnityEngine.Object.DestroyObject (child.gameObject);
 			}
 		}
 		if (shower_res) {
 			for (int i = 0; i < Profiles.CountProfiles(); i++) {
-				GameObject aa = (GameObject)GameObject.Instantiate (shower_res);
-				aa.transform.parent = transform;
-				aa.transform.localPosition = new Vector3 (0, START_OFFSET + SHOWER_OFFSET * i, 0);
-				ProfileName ProfName = aa.GetComponentInChildren<ProfileName> ();
+				GameObject row = (GameObject)GameObject.Instantiate (shower_res);
+				row.transform.parent = transform;
+				row.transform.localPosition = new Vector3 (0, START_OFFSET + SHOWER_OFFSET * i, 0);
+				ProfileName ProfName = row.GetComponentInChildren<ProfileName> ();
 				if (ProfName != null) {
 					TextMesh mesh = ProfName.GetComponent<TextMesh> ();
 					if (mesh != null) {
 						mesh.text = Profiles.GetProfileName (i);
 					}
 				}
-				DeleteProfile delp = aa.GetComponentInChildren<DeleteProfile> ();
+				DeleteProfile delp = row.GetComponentInChildren<DeleteProfile> ();
 				if (delp != null) {
 					// Delete and select buttons get the same index as the profile name shown in
 					// the row.
 					delp.index = i;
 				}
-				ProfileSelection selp = aa.GetComponentInChildren<ProfileSelection> ();
+				ProfileSelection selp = row.GetComponentInChildren<ProfileSelection> ();
 				if (selp != null) {
 					selp.index = i;
 					selp.Refresh ();
