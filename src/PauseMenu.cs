@@ -85,7 +85,7 @@ public class PauseMenu : MonoBehaviour
 		// The static is cleared so a later Init builds a fresh menu. Scene 2 is then loaded.
 		GameObjectsUtils.DeepDestroy (pause_menu.gameObject);
 		pause_menu = null;
-		SceneTransition.ChangeScene (2);
+		SceneTransition.ChangeScene (MainMenu.MAIN_MENU_SCENE_IDX);
 	}
 }
 

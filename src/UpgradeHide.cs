@@ -15,7 +15,7 @@ public class UpgradeHide : Button {
 			purchase.Hide();
 		}
 		if(Application.loadedLevel != 0) {
-			SceneTransition.ChangeScene(2);
+			SceneTransition.ChangeScene(MainMenu.MAIN_MENU_SCENE_IDX);
 		}
 	}
 }
