@@ -41,9 +41,7 @@ public class GALDEVEXChartboost : MonoBehaviour
 	public static bool ShowInterstitial() 
 	{
 		AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.pelbetia.chartboost.Instance");
-		bool result = cls_UnityPlayer.CallStatic<bool>("showInterstitial");
-
-		return result;
+		return cls_UnityPlayer.CallStatic<bool>("showInterstitial");
 	}
 
 	void Awake()

@@ -146,7 +146,7 @@ public class galdevexAndroid : MonoBehaviour {
 	   currentScene = idx; //to have a sense over the accuracy of current scene estimation
 
         //i'm starting ads in the middle of the game
-        if ( idx == (int)galdevex_FuseBoxx.fuseConfigParams.Ad_StartOnScene ) {
+        if ( idx == galdevex_FuseBoxx.fuseConfigParams.Ad_StartOnScene ) {
             setAddPointReached();
         }
         FuseAPI.RegisterEvent("Puzzle Complete", 
