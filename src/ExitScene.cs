@@ -29,17 +29,17 @@ public class ExitScene : MonoBehaviour
 	{
 		if (res == null) res = IOUtils.LoadResource("DirArrows");		//load
 
-		GameObject cog;
+		GameObject arrow;
 		if (res != null)
 		{
-			cog = (GameObject) Instantiate (res);
-			cog.transform.parent = gameObject.transform;
-			cog.transform.position = gameObject.collider.bounds.center;
+			arrow = (GameObject) Instantiate (res);
+			arrow.transform.parent = gameObject.transform;
+			arrow.transform.position = gameObject.collider.bounds.center;
 			// Keep the collider-centred x and y, but put the arrow at local z -30.
-			cog.transform.localPosition = new Vector3
-				(cog.transform.localPosition.x,cog.transform.localPosition.y,-30);
-			cog.active = false;
-			ps = cog.GetComponent<PackedSprite>();
+			arrow.transform.localPosition = new Vector3
+				(arrow.transform.localPosition.x,arrow.transform.localPosition.y,-30);
+			arrow.active = false;
+			ps = arrow.GetComponent<PackedSprite>();
 			if (NavButton.nav_button != null) ShowArrow(NavButton.nav_button.show);
 		}
 	}

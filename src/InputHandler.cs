@@ -291,12 +291,12 @@ public class InputManager : MonoBehaviour {
 		
 		Vector3 w_min = camera.WorldToScreenPoint( local_min );
 		Vector3 w_max = camera.WorldToScreenPoint( local_max );
-		Bounds bouns = CollidersUtils.CreateBounds(w_min,w_max);
+		Bounds screen_bounds = CollidersUtils.CreateBounds(w_min,w_max);
 		
 		
-		pos.z = bouns.center.z;
+		pos.z = screen_bounds.center.z;
 		
-		return bouns.Contains(pos);
+		return screen_bounds.Contains(pos);
 	}
 
 	/// <summary>

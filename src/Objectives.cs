@@ -123,14 +123,14 @@ public class Objectives : MonoBehaviour
 		}
 		Debug.Log("_ADDObjective"+idx);
 		string msg = GameTexts.GetText(4, idx, 100);
-		GameObject undo = (GameObject)GameObject.Instantiate (text_objective.gameObject);
-		undo.transform.parent = text_objective.transform.parent;
+		GameObject line = (GameObject)GameObject.Instantiate (text_objective.gameObject);
+		line.transform.parent = text_objective.transform.parent;
 		Vector3 temp_pos = text_objective.transform.localPosition;
 		temp_pos.y += objectives_texts.Count * offset;
-		undo.transform.localPosition = temp_pos;
-		undo.GetComponent<TextMesh> ().text = msg;
-		objectives_texts.Add (undo);
-		undo.gameObject.SetActiveRecursively (showing);
+		line.transform.localPosition = temp_pos;
+		line.GetComponent<TextMesh> ().text = msg;
+		objectives_texts.Add (line);
+		line.gameObject.SetActiveRecursively (showing);
 	}
 
 	public static void Save()
