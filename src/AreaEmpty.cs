@@ -64,6 +64,6 @@ public class AreaEmpty : MonoBehaviour
 		}
 
 		// With no intro_movie set, AreaDummy.movies keeps its earlier value.
-		AreaDummy.Load(2, false);
+		AreaDummy.Load(MainMenu.MAIN_MENU_SCENE_IDX, false);
 	}
 }

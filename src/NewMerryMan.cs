@@ -47,7 +47,7 @@ public class GetPardon : MonoBehaviour {
 
 	private void InputClick() {
 		// Only indices 0 to 4 are accepted, matching the five titles in FoundPardon.
-		if(pardon_idx < 0 || pardon_idx >= 5) {
+		if(pardon_idx < 0 || pardon_idx >= Pardons.MAX_PARDONS) {
 			Debug.LogWarning("wrong pardon idx at " + this.name);
 			return;
 		}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Pardons
 {
-	const int MAX_PARDONS = 5;
+	public const int MAX_PARDONS = 5;
 	/// <summary>
 	/// Seconds the popup stays.
 	/// </summary>
