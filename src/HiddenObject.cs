@@ -95,12 +95,12 @@ public class HiddenObject : MonoBehaviour
 		current_record.items.Add(new_objects);
 		if (new_objects.ho_group.Count > 1)
 			new_objects.multiple = true;
-		foreach (GameObject irt in new_objects.ho_group)
+		foreach (GameObject obj in new_objects.ho_group)
 		{
 			if (current_record.items.Count == 1)
-        		irt.AddComponent<BoxCollider>();
-			ItemHiddenObject ihd = irt.AddComponent<ItemHiddenObject>();
-			string[] temp = irt.name.Split(new char[] { '_' });
+        		obj.AddComponent<BoxCollider>();
+			ItemHiddenObject ihd = obj.AddComponent<ItemHiddenObject>();
+			string[] temp = obj.name.Split(new char[] { '_' });
 			string display = String.Empty;
 
 			// Lookup key: "INV" names drop their last six characters; other names use the
@@ -110,7 +110,7 @@ public class HiddenObject : MonoBehaviour
 			{
 				if (temp[0] == "INV")
 				{
-					display = irt.name.Remove(irt.name.Length - 6);
+					display = obj.name.Remove(obj.name.Length - 6);
 				}
 				else
 				{
@@ -169,9 +169,9 @@ public class HiddenObject : MonoBehaviour
 							if (current_items[i].items.Count > 1)
 							{
 								current_items[i].items.Remove(stack_object);
-								foreach (GameObject gj in current_items[i].items[0].ho_group)
+								foreach (GameObject go in current_items[i].items[0].ho_group)
 								{
-									gj.AddComponent<BoxCollider>();
+									go.AddComponent<BoxCollider>();
 								}
 							}
 							visible = false;
@@ -638,9 +638,9 @@ public class HiddenObject : MonoBehaviour
             {
                 // Lines are tab-separated: the first field is the key and the rest are joined with
                 // spaces, so "cup\tred\tcup" gives key "cup" and name "red cup".
-                foreach (string stringko in lst)
+                foreach (string line in lst)
                 {
-                    string[] temp = stringko.Split(new char[] { '\t' });
+                    string[] temp = line.Split(new char[] { '\t' });
                     string item_key = temp[0];
                     item_objects.Add(item_key);
                     string value = string.Empty;
@@ -686,16 +686,16 @@ public class HiddenObject : MonoBehaviour
             Transform frame = transform.FindChild("Frame");
             if (frame != null)
             {
-                int default_layer = LayerMask.NameToLayer("ZoomTop");
-                GameObjectsUtils.DeepSetLayer(frame.gameObject, default_layer);
+                int top_layer = LayerMask.NameToLayer("ZoomTop");
+                GameObjectsUtils.DeepSetLayer(frame.gameObject, top_layer);
             }
         }
 
         Transform skip = transform.FindChild("skip_minigame");
         if (skip != null)
         {
-            int default_layer = LayerMask.NameToLayer("ZoomTop");
-            GameObjectsUtils.DeepChangeLayer(skip.gameObject, outside_layer, default_layer);
+            int top_layer = LayerMask.NameToLayer("ZoomTop");
+            GameObjectsUtils.DeepChangeLayer(skip.gameObject, outside_layer, top_layer);
         }
 
         int zoom_layer = LayerMask.NameToLayer("ZoomTop");
