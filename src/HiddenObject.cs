@@ -215,15 +215,13 @@ public class HiddenObject : MonoBehaviour
 												{
 													if (display[1].ToString().Equals(space))
 													{
-														string str1 = display.Remove(0, 2);
-														display = str1;
+														display = display.Remove(0, 2);
 														Debug.LogWarning("obj"+ display);
 													}
 												else
 												{
-													string str = display.Remove(0, 1);
 													{
-														display = str;
+														display = display.Remove(0, 1);
 														Debug.LogWarning("obj"+ display);
 													}
 												}
