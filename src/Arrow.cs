@@ -50,7 +50,7 @@ public class Arrow : MonoBehaviour
 
 		AudioManager.PlayClip(shoot_sound, GameSound.SoundType.SoundType_FX, false);
 
-		PackedSprite ps = (PackedSprite)GetComponent<PackedSprite>();
+		PackedSprite ps = GetComponent<PackedSprite>();
 		int anim = 0;
 		print ("start " + start.x + " dest " + dest.x);
 		// Within 10 units of the start sideways it plays the straight anim; to the right the
