@@ -11,7 +11,7 @@ public class Arrow : MonoBehaviour
 	/// <summary>
 	/// Waypoints: three points leading in, then the destination.
 	/// </summary>
-	Vector3[] path = new Vector3[4];
+	Vector3[] path = new Vector3[max_idx];
 	const int max_idx = 4;
 
 	static public Vector2 archery_offset = new Vector3(0, 65);

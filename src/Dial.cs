@@ -20,8 +20,8 @@ public class Dial : MonoBehaviour
 	{
 		// Starts at one of the 8 positions spaced 45 degrees apart, matching the 45-degree click
 		// step.
-		int rand = Random.Range( 0, 8 );
-		float angle = 360.0f * rand / 8;
+		int rand = Random.Range( 0, steps );
+		float angle = 360.0f * rand / steps;
 		transform.localEulerAngles = new Vector3( 0, 0, angle );
 	}
 	
