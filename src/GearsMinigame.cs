@@ -294,16 +294,16 @@ public class GearsMinigame : Minigame {
     /// centre so the gear is drawn in front; the method then rechecks the win state and the
     /// rotation.
     /// </summary>
-    public void ShowSmallGear(GearPlacement gear) {
+    public void ShowSmallGear(GearPlacement placement) {
         foreach( Gear g in gears ) {
             if( g.gear_type == Gear.GearType.GearType_Small ) {
                 if( !g.gameObject.active ) {
                     g.gameObject.active = true;
-                    g.transform.position = new Vector3(gear.collider.bounds.center.x, gear.collider.bounds.center.y, gear.collider.bounds.center.z - 1.0f);
-                    gear.hold_gear_idx = FindGearIdx(g);
+                    g.transform.position = new Vector3(placement.collider.bounds.center.x, placement.collider.bounds.center.y, placement.collider.bounds.center.z - 1.0f);
+                    placement.hold_gear_idx = FindGearIdx(g);
                     g.placed = false;
                     foreach( GearPlacement plac2 in g.placements ) {
-                        if( gear == plac2 ) {
+                        if( placement == plac2 ) {
                             g.placed = true;
                             break;
                         }
@@ -331,16 +331,16 @@ public class GearsMinigame : Minigame {
     /// <summary>
     /// Same as ShowSmallGear, for the first inactive big gear.
     /// </summary>
-    public void ShowLargeGear(GearPlacement gear) {
+    public void ShowLargeGear(GearPlacement placement) {
         foreach( Gear g in gears ) {
             if( g.gear_type == Gear.GearType.GearType_Large ) {
                 if( !g.gameObject.active ) {
                     g.gameObject.active = true;
-                    g.transform.position = new Vector3(gear.collider.bounds.center.x, gear.collider.bounds.center.y, gear.collider.bounds.center.z - 1.0f);
-                    gear.hold_gear_idx = FindGearIdx(g);
+                    g.transform.position = new Vector3(placement.collider.bounds.center.x, placement.collider.bounds.center.y, placement.collider.bounds.center.z - 1.0f);
+                    placement.hold_gear_idx = FindGearIdx(g);
                     g.placed = false;
                     foreach( GearPlacement plac2 in g.placements ) {
-                        if( gear == plac2 ) {
+                        if( placement == plac2 ) {
                             g.placed = true;
                             break;
                         }
