@@ -11,7 +11,7 @@ public class Arrow : MonoBehaviour
 	/// <summary>
 	/// Waypoints: three points leading in, then the destination.
 	/// </summary>
-	Vector3[] path = new Vector3[4];
+	Vector3[] path = new Vector3[max_idx];
 	const int max_idx = 4;
 
 	static public Vector2 archery_offset = new Vector3(0, 65);
@@ -50,7 +50,7 @@ public class Arrow : MonoBehaviour
 
 		AudioManager.PlayClip(shoot_sound, GameSound.SoundType.SoundType_FX, false);
 
-		PackedSprite ps = (PackedSprite)GetComponent<PackedSprite>();
+		PackedSprite ps = GetComponent<PackedSprite>();
 		int anim = 0;
 		print ("start " + start.x + " dest " + dest.x);
 		// Within 10 units of the start sideways it plays the straight anim; to the right the
