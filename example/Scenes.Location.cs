@@ -1,6 +1,6 @@
 // The host's game locations: scene 6 (the village, where the archery field returns to) and
 // scene 7 (the forest), each with its AreaSpecific root, its camera, its way to the other and one
-// hotspot for each job that is played in a location. Each part of the game adds its hotspots
+// hotspot for each thing that is played in a location. Each part of the game adds its hotspots
 // through the partial methods below, from its own file.
 using UnityEngine;
 
