@@ -133,7 +133,7 @@ public class HudTests
 		EnterVillage();
 		OpenChest();
 		Player.Do("tap Rope", "tap Pulley", "tap ToForest", "tap ToForest", "wait 8");
-		Assert.Equal(7, Application.loadedLevel);
+		Assert.Equal(Scenes.FOREST, Application.loadedLevel);
 		Assert.True(HudManager.HasItem(Scenes.KEY) && Player.Shows("Rope"));
 		Player.Do("quit");
 		Player.Restart();
