@@ -230,21 +230,21 @@ public class ZoomWindow : MonoBehaviour {
     // popup content and objects already on other layers stay where they are.
     GameObjectsUtils.DeepChangeLayer(gameObject, def_layer, zoom_layer);
     
-    float viewWidth, viewHeight;  
+    float rectX, rectY;  
     // These are fractions of the screen area; if has_frame is off, the height becomes the full
     // screen with no vertical offset.
-    float buttonWidth = max_width / Area.max_width;
-    float buttonHeight = max_height / Area.max_height;
+    float rectWidth = max_width / Area.max_width;
+    float rectHeight = max_height / Area.max_height;
 
-    float buttonDY = 0.075f;
+    float rectDY = 0.075f;
     
     if (!has_frame) {
-      buttonHeight = 1.0f;
-      buttonDY = 0.0f;
+      rectHeight = 1.0f;
+      rectDY = 0.0f;
     }
       
-    viewWidth = (1.0f - buttonWidth) / 2.0f;
-    viewHeight = (1.0f - buttonHeight) / 2.0f + buttonDY;
+    rectX = (1.0f - rectWidth) / 2.0f;
+    rectY = (1.0f - rectHeight) / 2.0f + rectDY;
     if (zoom_camera_custom_size) {
       zoom_cam.orthographicSize = zoom_camera_size;
     }
@@ -255,18 +255,18 @@ public class ZoomWindow : MonoBehaviour {
     // 0.025 and widens the view by 0.05, e.g. an aspect of 1.5 gives a margin of 0.135 and a width
     // of 0.73.
     if (ratio == 1.6f){
-      buttonWidth = 0.68f;
-      viewWidth = 0.16f;
+      rectWidth = 0.68f;
+      rectX = 0.16f;
     }
     else if(ratio < 1.6f){
       float d = (1.6f - ratio) * 10;
-      viewWidth = 0.16f - 0.025f * d;
-      buttonWidth = 0.68f  + 0.05f * d;
+      rectX = 0.16f - 0.025f * d;
+      rectWidth = 0.68f  + 0.05f * d;
     }
     else{
       float d = (ratio - 1.6f) * 10;
-      viewWidth = 0.16f  + 0.02f * d;
-      buttonWidth = 0.68f - 0.04f * d;
+      rectX = 0.16f  + 0.02f * d;
+      rectWidth = 0.68f - 0.04f * d;
     }
     
     // The default size applies only when no custom size was set above.
@@ -275,7 +275,7 @@ public class ZoomWindow : MonoBehaviour {
     }
     
     // Format: Horizontal, Vertical, Width, Height
-    zoom_cam.rect = new Rect(viewWidth, viewHeight, buttonWidth, buttonHeight);
+    zoom_cam.rect = new Rect(rectX, rectY, rectWidth, rectHeight);
     zoom_cam.aspect = 1.5533333f;
   }
 
